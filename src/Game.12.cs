@@ -18,34 +18,34 @@ TutorialTrigger("Cap");}
     /// Fixed-index wrappers so each kick button can be wired to a method without parameters;
     /// indexes run 0 to 19.
     /// </summary>
-    internal void crewKick0() { CrewKickButtonEvent(0); }
-    internal void crewKick1() { CrewKickButtonEvent(1); }
-    internal void crewKick2() { CrewKickButtonEvent(2); }
-    internal void crewKick3() { CrewKickButtonEvent(3); }
-    internal void crewKick4() { CrewKickButtonEvent(4); }
-    internal void crewKick5() { CrewKickButtonEvent(5); }
-    internal void crewKick6() { CrewKickButtonEvent(6); }
-    internal void crewKick7() { CrewKickButtonEvent(7); }
-    internal void crewKick8() { CrewKickButtonEvent(8); }
-    internal void crewKick9() { CrewKickButtonEvent(9); }
-    internal void crewKick10() { CrewKickButtonEvent(10); }
-    internal void crewKick11() { CrewKickButtonEvent(11); }
-    internal void crewKick12() { CrewKickButtonEvent(12); }
-    internal void crewKick13() { CrewKickButtonEvent(13); }
-    internal void crewKick14() { CrewKickButtonEvent(14); }
-    internal void crewKick15() { CrewKickButtonEvent(15); }
-    internal void crewKick16() { CrewKickButtonEvent(16); }
-    internal void crewKick17() { CrewKickButtonEvent(17); }
-    internal void crewKick18() { CrewKickButtonEvent(18); }
-    internal void crewKick19() { CrewKickButtonEvent(19); }
+    internal void CrewKicked0() { CrewKickButtonEvent(0); }
+    internal void CrewKicked1() { CrewKickButtonEvent(1); }
+    internal void CrewKicked2() { CrewKickButtonEvent(2); }
+    internal void CrewKicked3() { CrewKickButtonEvent(3); }
+    internal void CrewKicked4() { CrewKickButtonEvent(4); }
+    internal void CrewKicked5() { CrewKickButtonEvent(5); }
+    internal void CrewKicked6() { CrewKickButtonEvent(6); }
+    internal void CrewKicked7() { CrewKickButtonEvent(7); }
+    internal void CrewKicked8() { CrewKickButtonEvent(8); }
+    internal void CrewKicked9() { CrewKickButtonEvent(9); }
+    internal void CrewKicked10() { CrewKickButtonEvent(10); }
+    internal void CrewKicked11() { CrewKickButtonEvent(11); }
+    internal void CrewKicked12() { CrewKickButtonEvent(12); }
+    internal void CrewKicked13() { CrewKickButtonEvent(13); }
+    internal void CrewKicked14() { CrewKickButtonEvent(14); }
+    internal void CrewKicked15() { CrewKickButtonEvent(15); }
+    internal void CrewKicked16() { CrewKickButtonEvent(16); }
+    internal void CrewKicked17() { CrewKickButtonEvent(17); }
+    internal void CrewKicked18() { CrewKickButtonEvent(18); }
+    internal void CrewKicked19() { CrewKickButtonEvent(19); }
     /// <summary>
     /// Join buttons cover list slots 0 to 4.
     /// </summary>
-    internal void joinCrew0() { JoinCrewButton(0); }
-    internal void joinCrew1() { JoinCrewButton(1); }
-    internal void joinCrew2() { JoinCrewButton(2); }
-    internal void joinCrew3() { JoinCrewButton(3); }
-    internal void joinCrew4() { JoinCrewButton(4); }
+    internal void JoinCrew0() { JoinCrewButton(0); }
+    internal void JoinCrew1() { JoinCrewButton(1); }
+    internal void JoinCrew2() { JoinCrewButton(2); }
+    internal void JoinCrew3() { JoinCrewButton(3); }
+    internal void JoinCrew4() { JoinCrewButton(4); }
     internal void updateBasicRow(CivObj elem) {
         if (elem.subType == "basic") {
         updatePurchaseRow(elem);}

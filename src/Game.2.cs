@@ -305,7 +305,7 @@ public partial class Game : MonoBehaviour
 		}
 
 		ScheduleAsyncSessionRaid ();
-		StartCoroutine (TickCiv ());
+		StartCoroutine (GameTick ());
 		// Set last, so anything that checks this flag only sees it after all rows, menus and
 		// coroutines above are ready.
 		FinishedStarting = true;
@@ -337,6 +337,7 @@ public partial class Game : MonoBehaviour
 	}
 
 	public virtual IEnumerator OnApplicationPause(Boolean pause) {            
+		StartCoroutine (new ServerTimeCheck (pause, this).GetEnumerator ());
 		if (pause) {                    
 			// With the player's mute setting on, the volume is already 0, so it is left alone in
 			// both directions.

@@ -578,8 +578,8 @@ public partial class Game : MonoBehaviour
             JoinCrewRows[index].SetActive(false);
         }
     
-        StopCoroutine("ScrollCrewJoinMottos");
-        StartCoroutine("ScrollCrewJoinMottos");
+        StopCoroutine("JoinCrewTopsBobble");
+        StartCoroutine("JoinCrewTopsBobble");
     }
 
     public virtual IEnumerator JoinCrew(int Index)

@@ -349,7 +349,7 @@ public partial class Game : MonoBehaviour {
 					rowData.Row.SetActive(false);
 				}
 				// if we have no people we can't do anything with people
-				if (population.current <= 0 && !SpecialistsEnabled) rowData.Row.SetActive(false);
+				if (population.current <= 0 && !Boo.Lang.Runtime.RuntimeServices.ToBool(SpecialistsEnabled)) rowData.Row.SetActive(false);
 			}
 			else if (purchaseObj.place == "party") {
 				// set quantity

@@ -118,7 +118,7 @@ public partial class Game : MonoBehaviour
 
     public virtual void updateResourceRows ()
     {
-        resourceData.ForEach((elem) => UpdateResourceRowEntry (elem));
+        resourceData.ForEach((elem) => updateBasicRow (elem));
     }
 
     public virtual void updateBuildingButtons ()
@@ -159,17 +159,17 @@ public partial class Game : MonoBehaviour
         // Job buttons skip a null unitData. The party and wonder updates below do not check for
         // null.
         if ( ! ( unitData == null ) )
-            unitData .ForEach ( ( elem ) => UpdateJobButtonEntry ( elem ) );
+            unitData .ForEach ( ( elem ) => updateHomeRow ( elem ) );
     }
 
     public virtual void updatePartyButtons ()
     {
-        unitData .ForEach ( ( elem ) => UpdatePartyButtonEntry ( elem ) );
+        unitData .ForEach ( ( elem ) => updatePartyRow ( elem ) );
     }
 
     public virtual void updateWonderButtons ()
     {
-        unitData .ForEach ( ( elem ) => UpdateWonderButtonEntry ( elem ) );
+        unitData .ForEach ( ( elem ) => updateWonderRow ( elem ) );
     }
 
     /// <summary>
@@ -471,7 +471,7 @@ public partial class Game : MonoBehaviour
         // The rating offer fires once, after food passes 3000, and only for English. The flag is
         // saved at once so a crash can't show it again.
         if ( ( ! ( civData[ "food" ].owned <= 3000 ) && ! Saver.GetBoolean ( "SeenRatePopup" ) ) && ( Settings.Language == "English" ) ) {
-            Popup2 ( "Would you like to rate CivCrafter and earn +20 gold? This is the only time I will ask!" , Loc.L("No") , "  +20" , () => RatePopup() );
+            Popup2 ( "Would you like to rate CivCrafter and earn +20 gold? This is the only time I will ask!" , Loc.L("No") , "  +20" , RatePopup );
             CustomPopupGold.SetActive ( true );
             Saver.Set ( "SeenRatePopup" , true );
             Saver.Save();
@@ -481,11 +481,13 @@ public partial class Game : MonoBehaviour
 
     public virtual void BuildingsPrestige ()
     {
-        Popup2 ( "Are you sure you want to prestige?" , ()=>BuildingsPrestigeConfirm() );
+        Popup2 ( "Are you sure you want to prestige?" , BuildingsPrestigeConfirm );
     }
 
-    public virtual void BuildingsPrestigeConfirm ()
+    public virtual void BuildingsPrestigeConfirm ( int Which )
     {
+        if ( Which != 1 )
+            return;
         CivObj obj;
         ;
         // Prestige resets each owned count to its initial value, but gold, cat and crew are kept.
@@ -539,14 +541,14 @@ public partial class Game : MonoBehaviour
         // Sick and healthy counts are zeroed before the counting passes because the entry
         // callbacks add to them.
         population.totalSick = 0;
-        unitData .ForEach ( ( elem ) => CountSickEntry ( elem ) );
+        unitData .ForEach ( ( elem ) => addSick ( elem ) );
         population.healthy = 0;
-        unitData .ForEach ( ( elem ) => CountHealthyEntry ( elem ) );
+        unitData .ForEach ( ( elem ) => addHealthy ( elem ) );
         // Zombies come off the healthy count, so current population can go negative. Any deficit
         // is then taken out of Zombies.
         population.healthy = population.healthy - Zombies;
         population.current = population.healthy + population.totalSick;
-        unitData .ForEach ( ( elem ) => CountCurrentEntry ( elem ) );
+        unitData .ForEach ( ( elem ) => addCurrentPopulation ( elem ) );
         // A negative total with no zombies to absorb it is left negative, and only a warning is
         // printed.
         if ( population.current < 0 )

@@ -469,13 +469,13 @@ public partial class Game : MonoBehaviour
         bool startAid = false;
         if (ActivePane == "upgrades")
             startAid = true;
-        UpgradeTally tally = new UpgradeTally();
-        tally.purchasedCount = 0;
-        tally.completed = true;
+        RowUpdateState tally = new RowUpdateState();
+        tally.count = 0;
+        tally.first = true;
         // The row updater writes into the shared tally. The completed flag is set but not read
         // here.
-        this.upgradeData.ForEach(new UpgradeRowUpdater(this, tally).Invoke);
-        UpgradesPurchasedValue.text = tally.purchasedCount.ToString();
+        this.upgradeData.ForEach(new UpdateRowAction(this, tally).Invoke);
+        UpgradesPurchasedValue.text = tally.count.ToString();
         if (civData["trade"].owned > 0)
             TradeBulkResources.SetActive(true);
         else

@@ -13,7 +13,7 @@ public partial class Game : MonoBehaviour
 		int num2 = 0;
 		for (int i = 0; i < this.killable.Count; i++)
 		{
-			num2 += (int)this.civData[this.killable[i].id].owned;
+			num2 += (int)civData[this.killable[i].id].owned;
 			if ((float)num2 > num)
 			{
 				return this.killable[i].id;
@@ -40,28 +40,28 @@ public partial class Game : MonoBehaviour
 		{
 			this.ConquestEnemiesMenu.gameObject.SetActive(true);
 			this.ConquestRaidRally.SetActive(true);
-			if ((float)this.civData["wolf"].owned > 0f)
+			if ((float)civData["wolf"].owned > 0f)
 			{
 				this.AttackersWolf.SetActive(true);
-				this.AttackersWolfValue.text = Mathf.Round(this.civData["wolf"].owned).ToString();
+				this.AttackersWolfValue.text = Mathf.Round(civData["wolf"].owned).ToString();
 			}
 			else
 			{
 				this.AttackersWolf.SetActive(false);
 			}
-			if ((float)this.civData["bandit"].owned > 0f)
+			if ((float)civData["bandit"].owned > 0f)
 			{
 				this.AttackersBandit.SetActive(true);
-				this.AttackersBanditValue.text = Mathf.Round(this.civData["bandit"].owned).ToString();
+				this.AttackersBanditValue.text = Mathf.Round(civData["bandit"].owned).ToString();
 			}
 			else
 			{
 				this.AttackersBandit.SetActive(false);
 			}
-			if ((float)this.civData["barbarian"].owned > 0f)
+			if ((float)civData["barbarian"].owned > 0f)
 			{
 				this.AttackersBarbarian.SetActive(true);
-				this.AttackersBarbarianValue.text = Mathf.Round(this.civData["barbarian"].owned).ToString();
+				this.AttackersBarbarianValue.text = Mathf.Round(civData["barbarian"].owned).ToString();
 			}
 			else
 			{
@@ -85,7 +85,7 @@ public partial class Game : MonoBehaviour
 			}
 			if (!this.raiding.raiding)
 			{
-				if (this.civData["standard"].owned > 0)
+				if (civData["standard"].owned > 0)
 				{
 					this.RaidButtonMenu.SetActive(true);
 					bool flag = false;
@@ -125,10 +125,10 @@ public partial class Game : MonoBehaviour
 			}
 			else
 			{
-				this.ConquestRaidTroopsSoldiers.text = "x" + Mathf.Round(this.civData["esoldier"].owned);
-				this.ConquestRaidTroopsArchers.text = "x" + Mathf.Round(this.civData["earcher"].owned);
-				this.ConquestRaidTroopsKnights.text = "x" + Mathf.Round(this.civData["eknight"].owned);
-				this.ConquestRaidTroopsDragons.text = "x" + Mathf.Round(this.civData["edragon"].owned);
+				this.ConquestRaidTroopsSoldiers.text = "x" + Mathf.Round(civData["esoldier"].owned);
+				this.ConquestRaidTroopsArchers.text = "x" + Mathf.Round(civData["earcher"].owned);
+				this.ConquestRaidTroopsKnights.text = "x" + Mathf.Round(civData["eknight"].owned);
+				this.ConquestRaidTroopsDragons.text = "x" + Mathf.Round(civData["edragon"].owned);
 			}
 		}
 		// The active time restarts whenever the raid menu is hidden, so buttons stay locked for a
@@ -213,7 +213,7 @@ public partial class Game : MonoBehaviour
 		// Enemy army size grows with target population; e.g. epop 1000, TuneArmyScalar 1,
 		// TuneArmySize 1 gives ceil(40) + 10 = 50 troops.
 		int num2 = (int)Mathf.Pow(Mathf.Ceil((float)this.raiding.epop * 0.04f * this.TuneArmyScalar) + 10f, this.TuneArmySize);
-		int num3 = (int)(this.civData["soldier"].owned + this.civData["archer"].owned + this.civData["knight"].owned + this.civData["dragon"].owned);
+		int num3 = (int)(civData["soldier"].owned + civData["archer"].owned + civData["knight"].owned + civData["dragon"].owned);
 		int num4 = 0;
 		int num5 = 0;
 		int num6 = 0;
@@ -327,10 +327,10 @@ public partial class Game : MonoBehaviour
 			((Component)this.ConquestRaidTroopsDragons).gameObject.SetActive(false);
 		}
 		float num11 = (float)num2 * 1f / (float)(num2 + num3);
-		float num12 = this.civData["soldier"].owned * 1f / (float)num3;
-		float num13 = this.civData["archer"].owned * 1f / (float)num3;
-		float num14 = this.civData["knight"].owned * 1f / (float)num3;
-		float num15 = this.civData["dragon"].owned * 1f / (float)num3;
+		float num12 = civData["soldier"].owned * 1f / (float)num3;
+		float num13 = civData["archer"].owned * 1f / (float)num3;
+		float num14 = civData["knight"].owned * 1f / (float)num3;
+		float num15 = civData["dragon"].owned * 1f / (float)num3;
 		float num16 = (float)num4 * 1f / (float)num2;
 		float num17 = (float)num5 * 1f / (float)num2;
 		float num18 = (float)num6 * 1f / (float)num2;
@@ -339,13 +339,13 @@ public partial class Game : MonoBehaviour
 		// capped at the real count; e.g. 20 soldier sprites and a share of 0.25 give ceil(10 *
 		// 0.25) = 3.
 		this.TheirSoldierSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteSoldiers) / 2) * num16), (float)num4);
-		this.YourSoldierSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteSoldiers) / 2) * num12), (float)this.civData["soldier"].owned);
+		this.YourSoldierSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteSoldiers) / 2) * num12), (float)civData["soldier"].owned);
 		this.TheirArcherSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteArchers) / 2) * num17), (float)num5);
-		this.YourArcherSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteArchers) / 2) * num13), (float)this.civData["archer"].owned);
+		this.YourArcherSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteArchers) / 2) * num13), (float)civData["archer"].owned);
 		this.TheirKnightSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteKnights) / 2) * num18), (float)num6);
-		this.YourKnightSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteKnights) / 2) * num14), (float)this.civData["knight"].owned);
+		this.YourKnightSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteKnights) / 2) * num14), (float)civData["knight"].owned);
 		this.TheirDragonSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteDragons) / 2) * num19), (float)num7);
-		this.YourDragonSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteDragons) / 2) * num15), (float)this.civData["dragon"].owned);
+		this.YourDragonSprites = (int)Mathf.Min(Mathf.Ceil((float)(UnityScript.Lang.Extensions.get_length(this.ConquestSpriteDragons) / 2) * num15), (float)civData["dragon"].owned);
 		this.raiding.raiding = true;
 		this.ConquestRaidMenu.SetActive(true);
 		this.AudioFanfare.Play();
@@ -382,16 +382,16 @@ public partial class Game : MonoBehaviour
 		base.StartCoroutine("BackdropSlide");
 		// Enemy troops are added to the e-prefixed counts that updateTargets, KillSprites and the
 		// troop labels read.
-		this.civData["esoldier"].owned += (float)num4;
-		this.civData["earcher"].owned += (float)num5;
-		this.civData["eknight"].owned += (float)num6;
-		this.civData["edragon"].owned += (float)num7;
+		civData["esoldier"].owned += (float)num4;
+		civData["earcher"].owned += (float)num5;
+		civData["eknight"].owned += (float)num6;
+		civData["edragon"].owned += (float)num7;
 		int num20 = this.raiding.epop;
 		// Slot 0 always holds land; the lootable resources follow from index 1.
 		this.raiding.plunderLoot = new Req[this.lootable.Count + 1];
 		// Land scales with administration; e.g. epop 1000 with 2 administration and payout tune 1
 		// gives 1000 * 2 = 2000.
-		this.raiding.plunderLoot[0] = new Req("freeLand", (int)((float)num20 * (1f + this.civData["administration"].owned * 0.5f) * this.TuneRaidPayoutLand));
+		this.raiding.plunderLoot[0] = new Req("freeLand", (int)((float)num20 * (1f + civData["administration"].owned * 0.5f) * this.TuneRaidPayoutLand));
 		for (int i = 0; i < this.lootable.Count; i++)
 		{
 			// Each resource gets a random share between zero and epop, times the payout tune.
@@ -477,26 +477,26 @@ public partial class Game : MonoBehaviour
 			if (i == 0)
 			{
 				array = this.ConquestSpriteSoldiers;
-				num3 = (int)this.civData["soldier"].owned;
-				num4 = (int)this.civData["esoldier"].owned;
+				num3 = (int)civData["soldier"].owned;
+				num4 = (int)civData["esoldier"].owned;
 			}
 			else if (i == 1)
 			{
 				array = this.ConquestSpriteArchers;
-				num3 = (int)this.civData["archer"].owned;
-				num4 = (int)this.civData["earcher"].owned;
+				num3 = (int)civData["archer"].owned;
+				num4 = (int)civData["earcher"].owned;
 			}
 			else if (i == 2)
 			{
 				array = this.ConquestSpriteKnights;
-				num3 = (int)this.civData["knight"].owned;
-				num4 = (int)this.civData["eknight"].owned;
+				num3 = (int)civData["knight"].owned;
+				num4 = (int)civData["eknight"].owned;
 			}
 			else
 			{
 				array = this.ConquestSpriteDragons;
-				num3 = (int)this.civData["dragon"].owned;
-				num4 = (int)this.civData["edragon"].owned;
+				num3 = (int)civData["dragon"].owned;
+				num4 = (int)civData["edragon"].owned;
 			}
 			int num5 = 0;
 			int num6 = 0;
@@ -588,7 +588,7 @@ public partial class Game : MonoBehaviour
 		{
 			RectTransform rectTransform = this.ConquestDustRects[Index];
 			rectTransform.sizeDelta = Vector2.one * 200f * (num + 0.2f) * RandomSize;
-			RawImage rawImage = this.ConquestDustImages[Index];
+			Image rawImage = this.ConquestDustImages[Index];
 			Color color = rawImage.color;
 			if (num < 0.5f)
 			{
@@ -658,7 +658,7 @@ public partial class Game : MonoBehaviour
 		this.PlunderMenu.SetActive(true);
 		this.PlunderTrophies.text = "+" + this.TrophiesFromRaid;
 		this.PlunderLand.text = "+" + this.ConvertStringToPlunderAmount("freeLand");
-		if (this.Settings.Language == "English" && this.SkullsFromRaid == 0)
+		if (Settings.Language == "English" && this.SkullsFromRaid == 0)
 		{
 			this.PlunderSkulls.text = "NO CLAN";
 		}
@@ -690,9 +690,10 @@ public partial class Game : MonoBehaviour
 			{
 				text += ",";
 			}
-			text = text + " " + this.raiding.plunderLoot[num].Amount + " " + this.civData[this.raiding.plunderLoot[num].id].getQtyName(this.raiding.plunderLoot[num].Amount);
+			text = text + " " + this.raiding.plunderLoot[num].Amount + " " + civData[this.raiding.plunderLoot[num].id].getQtyName(this.raiding.plunderLoot[num].Amount);
 			num++;
 		}
+		this.gameLog(text);
 		this.AdvanceGoal(21);
 		// Loot is paid and written to the log before raiding state is reset.
 		this.resetRaiding();

@@ -465,9 +465,10 @@ public partial class Game : MonoBehaviour
 
     public virtual List<CivObj> getCombatants(object place, object alignment)
     {
-        return Filter(unitData, delegate(CivObj unit) {
-            return object.Equals(unit.place, place) && object.Equals(unit.alignment, alignment);
-        });
+        CombatantFilter filter = new CombatantFilter();
+        filter.place = place;
+        filter.alignment = alignment;
+        return Filter(unitData, new CombatantMatch(filter).Invoke);
     }
 
     public virtual void doFight(CivObj attacker, CivObj defender)

@@ -119,7 +119,7 @@ public partial class Game : MonoBehaviour
 	public Button CustomLoadingExit;
 	public Text CustomLoadingMatchText;
 	public delegate void CustomPopupCallbackDelegate(bool success);
-	public CustomPopupCallbackDelegate CustomPopupCallback;
+	public Action<int> CustomPopupCallback;
 	public InputField CustomPopupNameEntry;
 	public Text CustomPopupNameEntryText;
 	public Text CustomPopupNameEntryPlaceholder;
@@ -212,7 +212,7 @@ public partial class Game : MonoBehaviour
 	int SkullsFromRaid;
 	int TrophiesFromRaid;
 
-	enum civSize {Village=0,Hamlet=1,Town=2,City=3,Metropolis=4,Citadel=5,Kingdom=6,Empire=7}
+	public class civSize { public string name; public int min_pop; public int max_pop; }
 	civSize[] civSizes;
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[System.Serializable]
 public partial class Game : MonoBehaviour
 {
 	public IEnumerator JoinCrewTopsBobble()
@@ -77,49 +76,6 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public IEnumerator JoinCrew(int Index)
-	{
-		CrewOutMenu.SetActive(false);
-		CrewLoadingWheel.SetActive(true);
-		string CrewID = ListedCrews[Index].ID.ToString();
-		string PlayerName = NEscapeURL(Menus.PlayerName);
-		string InvCode = CrewSearchInput.text;
-		print("JoinCrew(): " + CrewID);
-		WWWForm form = new WWWForm();
-		form.AddField("DeviceID", Settings.DeviceID);
-		form.AddField("PlayerName", PlayerName);
-		form.AddField("CivName", NEscapeURL(CivName));
-		form.AddField("CrewID", CrewID);
-		form.AddField("InviteCode", InvCode);
-		WWW www = new WWW("http://game.example/System/CivTapper/CrewJoin2.php", form);
-		yield return www;
-		if (string.IsNullOrEmpty(www.error))
-		{
-			print(www.text);
-			if (www.text == "-1")
-			{
-				CrewFormatError("3");
-			}
-			else if (www.text == "-2")
-			{
-				Popup("This clan is full");
-				CrewLoadingWheel.SetActive(false);
-			}
-			else if (ParseYourCrew(www.text))
-			{
-				InCrew();
-			}
-			else
-			{
-				CrewFormatError("4");
-			}
-		}
-		else
-		{
-			CrewConnectionError();
-		}
-	}
-
 	public IEnumerator CreateYourCrew()
 	{
 		NeedToSubtractCost = true;
@@ -152,33 +108,6 @@ public partial class Game : MonoBehaviour
 			{
 				CrewFormatError("5");
 			}
-		}
-		else
-		{
-			CrewConnectionError();
-		}
-	}
-
-	public IEnumerator CrewLeave()
-	{
-		print("CrewLeave()");
-		CrewLoadingWheel.SetActive(true);
-		CrewInMenu.SetActive(false);
-		WWWForm form = new WWWForm();
-		form.AddField("DeviceID", Settings.DeviceID);
-		string scra = Hash(Settings.DeviceID + "<leave-salt>");
-		form.AddField("scra", scra);
-		WWW www = new WWW("http://game.example/System/CivTapper/CrewLeave2.php", form);
-		yield return www;
-		if (string.IsNullOrEmpty(www.error))
-		{
-			Saver.Set("Skulls", 0);
-			Saver.Set("CrewID", 0);
-			Saver.Set("CrewMembers", 0);
-			CrewMembers = 0;
-			TimeSinceLastCrewButton = 60;
-			Saver.Save();
-			StartCoroutine(CheckCrew());
 		}
 		else
 		{
@@ -347,7 +276,7 @@ public partial class Game : MonoBehaviour
 	{
 		while (true)
 		{
-			HaveTimers.ForEach(UpdateTimer);
+			HaveTimers.ForEach(adk);
 			doFarmers();
 			doWoodcutters();
 			doMiners();
@@ -362,7 +291,7 @@ public partial class Game : MonoBehaviour
 			doHealers();
 			doCorpses();
 			doLabourers();
-			resourceData.ForEach(UpdateResource);
+			resourceData.ForEach(capToLimit);
 			tickTraders();
 			updateResourceTotals();
 			updateUpgrades();

@@ -128,11 +128,6 @@ MyCrewMessage2.text = MyCrewMessage.text;
 
 ////////////////////
 
-public virtual IEnumerator CrewBoards(int List)
-{
-yield return null;
-}
-
 public virtual void ShowBoards(List<Crew> Crews,int YourCrewRank)
 {
 CrewLoadingWheel.SetActive(false);

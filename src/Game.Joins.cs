@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The methods that start the generator classes of Game.12.cs and Game.13.cs, and the halves of
+// those classes (and of adl's closure) that the decompiled files left out.
+public partial class Game : MonoBehaviour
+{
+	public virtual IEnumerator SlideIn() { return new cw(this).GetEnumerator(); }
+
+	public virtual IEnumerator FlashNotifications() { return new NotificationPulse(this).GetEnumerator(); }
+
+	public virtual IEnumerator SecretRaidData() { return new br(this).GetEnumerator(); }
+
+	public virtual IEnumerator TryRaid(int CivSize) { return new bt(CivSize, this).GetEnumerator(); }
+
+	public virtual IEnumerator MoveSprites() { return new ce(this).GetEnumerator(); }
+
+	public virtual IEnumerator SpawnDust() { return new ck(this).GetEnumerator(); }
+
+	public virtual IEnumerator ExtraSlide(int Index, float PreviousWidth) { return new da(Index, PreviousWidth, this).GetEnumerator(); }
+
+	public virtual IEnumerator HandleBuildingSprite(RectTransform[] Sprites, int Amount) { return new bp(Sprites, Amount, this).GetEnumerator(); }
+
+	[Serializable]
+	internal sealed partial class bp : Boo.Lang.GenericGenerator<object>
+	{
+		internal RectTransform[] ama;
+		internal int amb;
+		internal Game amc;
+
+		public bp(RectTransform[] Sprites, int Amount, Game self_)
+		{
+			ama = Sprites;
+			amb = Amount;
+			amc = self_;
+		}
+
+		public override IEnumerator<object> GetEnumerator() { return new bq(ama, amb, amc); }
+
+		internal sealed partial class bq
+		{
+			internal bool akw, akx, ali;
+			internal List<RectTransform> aky;
+			internal int akz;
+			internal float[] ala, alc, ald, ale, alf;
+			internal bool[] alb, alj;
+			internal Image alg;
+			internal float alh, alk, alm, alo, alq, als, alu, alw, aly;
+			internal Vector2 all, aln, alp, alr, alt, alv, alx, alz;
+			internal RectTransform[] ama;
+			internal int amb;
+			internal Game amc;
+
+			public bq(RectTransform[] Sprites, int Amount, Game self_)
+			{
+				ama = Sprites;
+				amb = Amount;
+				amc = self_;
+			}
+		}
+	}
+
+	/// <summary>
+	/// One frame after a repeated ticker line got its count, the entry has its new width: it and
+	/// AmountToScroll move by the difference, so the line keeps its gap to the next one.
+	/// </summary>
+	[Serializable]
+	internal sealed class db : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+	{
+		internal int index;
+		internal float previousWidth;
+		internal Game game;
+
+		public db(int Index, float PreviousWidth, Game self_)
+		{
+			index = Index;
+			previousWidth = PreviousWidth;
+			game = self_;
+		}
+
+		public override bool MoveNext()
+		{
+			switch (_state)
+			{
+			case 1:
+				return false;
+			case 2:
+				float difference = game.TickerRects[index].sizeDelta.x - previousWidth;
+				game.AmountToScroll += difference;
+				Vector2 position = game.TickerRects[index].anchoredPosition;
+				position.x -= difference;
+				game.TickerRects[index].anchoredPosition = position;
+				YieldDefault(1);
+				return false;
+			default:
+				return YieldDefault(2);
+			}
+		}
+	}
+
+	[Serializable]
+	internal class l
+	{
+		internal CivObj afi;
+	}
+
+	/// <summary>
+	/// adl's per-combatant step, the same as doMobs' inner one.
+	/// </summary>
+	[Serializable]
+	internal class af
+	{
+		internal Game.l closure;
+		internal Game game;
+
+		public af(Game.l a, Game b)
+		{
+			closure = a;
+			game = b;
+		}
+
+		public void Invoke(CivObj combatant)
+		{
+			game.doFight(closure.afi, combatant);
+			if (game.doAttritions(closure.afi, combatant) > 0)
+			{
+				closure.afi.owned = 0;
+				combatant.owned = 0;
+			}
+			else
+				closure.afi.onWin();
+		}
+	}
+}
+
+internal static class CompilerGenerated
+{
+	public delegate void hr(CivObj elem);
+
+	internal static class hz
+	{
+		public static Action<CivObj> Adapt(hr callable) { return callable.Invoke; }
+	}
+}
