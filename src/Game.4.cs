@@ -377,7 +377,7 @@ public partial class Game : MonoBehaviour
         CrewLoadingWheel.SetActive(false);
         CrewOutMenu.SetActive(false);
         CrewInMenu.SetActive(false);
-        Popup(Loc.L("Error" + ". " + Loc.L("TryLater") + "."));
+        Popup(Loc.L("Error") + ". " + Loc.L("TryLater") + ".");
         TimeSinceLastCrewButton = 55;
         LastConquestBoardUpdate = 55;
         LastCareerBoardUpdate = 55;

@@ -26,8 +26,6 @@ namespace UnityEngine
 		internal readonly RectTransform rect;
 		public Transform transform => rect;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -116,10 +114,15 @@ namespace UnityEngine
 		Coroutine StartNamed(string methodName, object value, bool hasArg)
 		{
 			MethodInfo m = GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-				.First(x => x.Name == methodName && x.GetParameters().Length == (hasArg ? 1 : 0));
+				.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (hasArg ? 1 : 0));
+			if (m == null)
+			{
+				Console.Error.WriteLine("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
 			object[] args = hasArg ? new[] { value } : null;
-			if (hasArg && value != null && m.GetParameters()[0].ParameterType != value.GetType())
-				args[0] = Convert.ChangeType(value, m.GetParameters()[0].ParameterType);
+			Type p = hasArg ? m.GetParameters()[0].ParameterType : null;
+			if (value != null && !p.IsInstanceOfType(value)) args[0] = Convert.ChangeType(value, p);
 			return Engine.StartCoroutine(this, methodName, (IEnumerator)m.Invoke(this, args));
 		}
 

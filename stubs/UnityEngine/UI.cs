@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}
 }
@@ -41,9 +40,8 @@ namespace UnityEngine.UI
 
 	public class Text : Graphic
 	{
-		public string text;
+		public string text = "";
 		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : Graphic

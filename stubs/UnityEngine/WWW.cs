@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static string ServerAddress = Environment.GetEnvironmentVariable("CIV_SERVER") ?? "http://127.0.0.1:9";
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-		public readonly string url;
 		public string text { get; } = "";
 		public string error { get; }
 		public bool isDone => true;
@@ -32,7 +31,6 @@ namespace UnityEngine
 		// The request is made here, synchronously, so it is done when a coroutine first yields it.
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			string target = ServerAddress.TrimEnd('/') + (Uri.TryCreate(url, UriKind.Absolute, out Uri u) ? u.PathAndQuery : "/" + url.TrimStart('/'));
 			try
 			{
