@@ -49,7 +49,11 @@ public partial class Game : MonoBehaviour
 		}
 		PurchaseRowRef rowRef = new PurchaseRowRef();
 		rowRef.row = row;
-		row.PurchaseButtonP.onClick.AddListener(new BuyPositiveAction(rowRef, this).Invoke);
+		// The worker row's buy button makes workers as many at a time as updatePopulationUI shows.
+		if (obj.id == "unemployed")
+			row.PurchaseButtonP.onClick.AddListener(SpawnPopulation);
+		else
+			row.PurchaseButtonP.onClick.AddListener(new BuyPositiveAction(rowRef, this).Invoke);
 		if (row.PurchaseButtonN != null)
 			row.PurchaseButtonN.onClick.AddListener(new BuyNegativeAction(this, rowRef).Invoke);
 		if (Debug.isDebugBuild) {
@@ -224,9 +228,10 @@ public partial class Game : MonoBehaviour
 
 	public virtual void doPurchase(CivObj purchaseObj, int num, bool confirmed)
 	{
-		if (purchaseObj == null || num == 0)
+		if (purchaseObj == null)
 			return;
-		if (num > 0 && purchaseObj.HasTimer && purchaseObj.Duration() > 0) {
+		// While a timer runs the row clamps the buy button's quantity to 0: a press still asks.
+		if (num >= 0 && purchaseObj.HasTimer && purchaseObj.Duration() > 0) {
 			UpdateDurationCost(purchaseObj);
 			int cost = purchaseObj.DurationCost;
 			if (civData["gold"].owned < cost)
