@@ -668,7 +668,7 @@ public partial class Game : MonoBehaviour
                 if (doAttritions(attacker, combatant) > 0) {
                     attacker.owned = 0;
                     combatant.owned = 0;
-                } else
+                } else if (attacker.owned > 0)
                     attacker.onWin();
             });
         });

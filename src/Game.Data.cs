@@ -39,6 +39,8 @@ public partial class Game : MonoBehaviour
 		CrewBonusPercentage = 5;
 		CrewPietyRequirement = 100;
 		ForegroundMoveSpeed = 20f;
+		// Content until a save says otherwise.
+		Happiness = 1f;
 		DarkRed = new Color32(150, 20, 20, 255);
 		LightRed = new Color32(255, 90, 90, 255);
 		DarkTitle = new Color32(60, 40, 25, 255);

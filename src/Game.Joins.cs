@@ -130,7 +130,7 @@ public partial class Game : MonoBehaviour
 				closure.afi.owned = 0;
 				combatant.owned = 0;
 			}
-			else
+			else if (closure.afi.owned > 0)
 				closure.afi.onWin();
 		}
 	}

@@ -290,12 +290,17 @@ public partial class Game : MonoBehaviour
 			if (purchaseObj.type == "building" || purchaseObj.type == "upgrade")
 				TutorialTrigger("GoldSkip");
 		}
+		RefreshPurchase(purchaseObj);
+	}
+
+	void RefreshPurchase(CivObj obj)
+	{
 		updateResourceTotals();
 		updatePopulationUI();
-		updatePurchaseRow(purchaseObj);
-		if (purchaseObj.type == "building")
+		updatePurchaseRow(obj);
+		if (obj.type == "building")
 			updateBuildingButtons();
-		else if (purchaseObj.type == "upgrade")
+		else if (obj.type == "upgrade")
 			updateUpgrades();
 	}
 
@@ -318,13 +323,7 @@ public partial class Game : MonoBehaviour
 			TutorialTrigger("MadeWorker");
 		else if (obj.id == "farmer")
 			TutorialTrigger("CarryOn");
-		updateResourceTotals();
-		updatePopulationUI();
-		updatePurchaseRow(obj);
-		if (obj.type == "building")
-			updateBuildingButtons();
-		else if (obj.type == "upgrade")
-			updateUpgrades();
+		RefreshPurchase(obj);
 		SaveGame();
 	}
 
