@@ -1,9 +1,9 @@
 public static class App
 {
-	public static string Name = "CivCrafter";
-	public static string BundleID = "com.example.civcrafter";
+	public static string Name = "Idle Civ";
+	public static string BundleID = "com.example.idleciv";
 	public static string AppleID = "000000000";
-	public static string EvbebexURL = "civcrafter";
+	public static string EvbebexURL = "idleciv";
 	public static string SystemName = "CivTapper";
 
 	// The five gold packs, in the order of the IAP rows (gold0 … gold4).
