@@ -472,7 +472,7 @@ public partial class Game : MonoBehaviour
         RowUpdateState tally = new RowUpdateState();
         tally.count = 0;
         tally.first = true;
-        // The row updater writes into the shared tally. The completed flag is set but not read
+        // The row updater writes into the shared tally. The first flag is set but not read
         // here.
         this.upgradeData.ForEach(new UpdateRowAction(this, tally).Invoke);
         UpgradesPurchasedValue.text = tally.count.ToString();
