@@ -447,14 +447,14 @@ public partial class Game : MonoBehaviour {
 			else if (purchaseObj.id == "trade") {
 				rowData.Row.SetActive(squared && !maxed);
 			}
-		}
-		else if (purchaseObj.id == "crew") {
-			if (maxed) rowData.Row.SetActive(false);
-			else rowData.Row.SetActive(true);
-		}
-		else if (purchaseObj.subType == "conquest") {
-			if (maxed) rowData.Row.SetActive(false);
-			else rowData.Row.SetActive(true);
+			else if (purchaseObj.id == "crew") {
+				if (maxed) rowData.Row.SetActive(false);
+				else rowData.Row.SetActive(true);
+			}
+			else if (purchaseObj.subType == "conquest") {
+				if (maxed) rowData.Row.SetActive(false);
+				else rowData.Row.SetActive(true);
+			}
 		}
 
 

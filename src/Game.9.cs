@@ -42,6 +42,7 @@ public partial class Game : MonoBehaviour
         if (Settings.Language == "English") gameLog("You now have a permanent bonus to " + material + " production.");
         wonder.progress = 0;
         wonder.building = false;
+        wonder.total++;
         updateWonder();
         UpdateBuildingResourceTotals();
     }

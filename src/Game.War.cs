@@ -29,11 +29,14 @@ public partial class Game : MonoBehaviour
 			civData[victim].owned--;
 			civData["corpses"].owned++;
 		}
-		ConsecutiveStarvations++;
-		TutorialTrigger("MassStarvation");
-		if (starved > 0 && Settings.Language == "English")
+		if (starved > 0)
 		{
-			gameLog(prettify(starved) + " starved to death");
+			ConsecutiveStarvations++;
+			TutorialTrigger("MassStarvation");
+			if (Settings.Language == "English")
+			{
+				gameLog(prettify(starved) + " starved to death");
+			}
 		}
 		updatePopulation();
 	}

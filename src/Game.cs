@@ -187,15 +187,15 @@ public partial class Game : MonoBehaviour
 	public RectTransform MyCrewMessageRect2;
 	int CrewPietyRequirement;
 	List<Crew> ParsedUnfilledCrew;
-	int TimeSinceLastCrewButton;
+	int TimeSinceLastCrewButton = 60;
 	bool ViewingSearchResults;
 	List<Crew> SearchedCrews;
 	List<Crew> ListedCrews;
 	List<Crew> UnfilledCrews;
 	public RectTransform PurchaseRowCrewJoinPurchaseCenter, PurchaseRowCrewJoinMessageMask;
 	bool NeedToSubtractCost;
-	int LastConquestBoardUpdate;
-	int LastCareerBoardUpdate;
+	int LastConquestBoardUpdate = 60;
+	int LastCareerBoardUpdate = 60;
 	List<Crew> TopCrews;
 	int BoardToShow;
 	int LastConquestRank;

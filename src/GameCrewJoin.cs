@@ -41,8 +41,11 @@ StartCoroutine("ScrollMessage");
 
 //Subract piety
 if (NeedToSubtractCost)
+	{
+	NeedToSubtractCost = false;
 	if (civData["piety"].owned >= CrewPietyRequirement)
 		civData["piety"].owned -= CrewPietyRequirement;
+	}
 
 //Kicking
 if (YourCrew.IsAdmin)

@@ -16,15 +16,19 @@ public static class Host
 	static Stubs.GameServer server;
 
 	/// <summary>
-	/// Starts the game server stand-in (once per process), points WWW at it, and launches the game
-	/// through its first frame (Start).
+	/// Starts the game server stand-in (once per process) and points WWW at it, unless CIV_SERVER
+	/// names a server; runs the first scene, Splash, then launches the game through its first
+	/// frame (Start).
 	/// </summary>
 	public static Game Launch()
 	{
-		if (server == null)
+		string address = Environment.GetEnvironmentVariable("CIV_SERVER");
+		if (server == null && address == null)
 			server = Stubs.GameServer.Start();
-		WWW.ServerAddress = server.Address;
+		WWW.ServerAddress = address ?? server.Address;
 		Engine.Reset();
+		new GameObject("Splash").AddComponent<Splash>();
+		Engine.Frame();
 		GameObject obj = new GameObject("Game");
 		Game game = obj.AddComponent<Game>();
 		Engine.LoadBlankScene(obj.AddComponent<Menus>());
@@ -78,6 +82,10 @@ public static class Host
 		return output;
 	}
 
+	// Calls no button makes: the store's answer to a paid purchase, the game's own gold, a
+	// developer's shortcut. The trade pane buys food, wood or stone, never gold.
+	static readonly string[] NotButtons = { "CompletePurchase", "AddCurrency", "ruinFun", "buy gold" };
+
 	// A button's call in the scene: a public method of Game with no argument or one string,
 	// number or bool argument. A coroutine method is started as one.
 	static void Call(Game game, string name, string arg, List<string> output)
@@ -85,7 +93,7 @@ public static class Host
 		MethodInfo method = typeof(Game).GetMethods().OrderBy(m => m.GetParameters().Any(p => p.ParameterType == typeof(object))).FirstOrDefault(m => m.Name == name
 			&& m.GetParameters().Length == (arg == null ? 0 : 1)
 			&& (arg == null || Parse(arg, m.GetParameters()[0].ParameterType) != null));
-		if (method == null)
+		if (method == null || NotButtons.Contains(name) || NotButtons.Contains(name + " " + arg))
 		{
 			output.Add("(no command " + name + ")");
 			return;
@@ -129,6 +137,6 @@ public static class Host
 			Console.WriteLine(".");
 		}
 		Engine.Quit();
-		server.Dispose();
+		server?.Dispose();
 	}
 }

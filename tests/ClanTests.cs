@@ -39,12 +39,11 @@ public class ClanTests : IDisposable
 		return dev;
 	}
 
-	// Launched, past the welcome, with the crew upgrade, a minute on (CheckCrew's throttle).
+	// Launched, past the welcome, with the crew upgrade.
 	static TestGame Launch()
 	{
 		var t = new TestGame().SkipIntro();
 		TestGame.Civ("crew").owned = 1;
-		t.Run("wait 60");
 		return t;
 	}
 
@@ -120,10 +119,10 @@ public class ClanTests : IDisposable
 	}
 
 	[Fact]
-	public void CreatingAClan_NameAndTagGateTheNextFields_PietyIsPaid_TheClanShowsItsCode()
+	public void CreatingAClan_NameAndTagGateTheNextFields_PietyIsPaidOnce_TheClanShowsItsCode()
 	{
 		var t = Launch();
-		TestGame.Civ("piety").owned = 150;
+		TestGame.Civ("piety").owned = 250;
 		OpenHall(t);
 		t.Run("ChangeNotInCrewCategory 1", "type CreateCrewName Wol", "CrewCheckName");
 		Assert.False(t.Game.CreateCrewTag.interactable);
@@ -138,7 +137,10 @@ public class ClanTests : IDisposable
 		Assert.Contains("MyCrewTag: WLF", shown);
 		Assert.Contains("MyCrewInviteCodeValue: " + Saver.Get("CrewInviteCode"), shown);
 		Assert.Equal(8, Saver.Get("CrewInviteCode").Length);
-		Assert.Equal(50, TestGame.Civ("piety").owned);
+		Assert.Equal(150, TestGame.Civ("piety").owned);
+		t.Run("paneSelect population", "wait 60");
+		OpenHall(t);
+		Assert.Equal(150, TestGame.Civ("piety").owned);
 	}
 
 	[Fact]
@@ -251,22 +253,14 @@ public class ClanTests : IDisposable
 	public void PauseMutesAndResumeRestoresSound_AndTheServerTimeIsCheckedOnResume()
 	{
 		var t = new TestGame().SkipIntro();
-		try
-		{
-			Splash.Verified = true;
-			t.Run("pause");
-			Assert.Equal(0, AudioListener.volume);
-			Assert.NotEqual("", PlayerPrefs.GetString("LPTime"));
-			PlayerPrefs.SetString("LPTime", DateTime.Now.AddMinutes(-5).ToString());
-			Splash.TheTime = default(DateTime);
-			t.Run("resume", "wait 1");
-			Assert.Equal(1, AudioListener.volume);
-			Assert.InRange((Splash.TheTime - DateTime.UtcNow).TotalSeconds, -60, 60);
-		}
-		finally
-		{
-			Splash.Verified = false;
-		}
+		t.Run("pause");
+		Assert.Equal(0, AudioListener.volume);
+		Assert.NotEqual("", PlayerPrefs.GetString("LPTime"));
+		PlayerPrefs.SetString("LPTime", DateTime.Now.AddMinutes(-5).ToString());
+		Splash.TheTime = default(DateTime);
+		t.Run("resume", "wait 1");
+		Assert.Equal(1, AudioListener.volume);
+		Assert.InRange((Splash.TheTime - DateTime.UtcNow).TotalSeconds, -60, 60);
 	}
 
 	[Theory]

@@ -22,6 +22,16 @@ public class ClassesTests
 	}
 
 	[Fact]
+	public void TheStoresAnswerAndTheGamesOwnGoldAreNoCommands()
+	{
+		var t = new TestGame().SkipIntro();
+		TestGame.Civ("gold").owned = 15;
+		var shown = t.Run("CompletePurchase gold4", "AddCurrency 500", "ruinFun", "buy gold");
+		Assert.Equal(4, shown.Count(s => s.StartsWith("(no command ")));
+		Assert.Equal(15, Gold);
+	}
+
+	[Fact]
 	public void APaidTraderIsReleasedWhenThePurchaseFails()
 	{
 		var t = new TestGame().SkipIntro();
@@ -41,7 +51,8 @@ public class ClassesTests
 	public void ACompletedGoldPackPurchaseAddsThePacksGold()
 	{
 		var t = new TestGame().SkipIntro();
-		var shown = t.Run("CompletePurchase gold2");
+		t.Game.CompletePurchase("gold2"); // the store's answer to a paid purchase
+		var shown = t.Run("wait 0");
 		Assert.Equal(2500, Gold);
 		Assert.Contains(shown, s => s.EndsWith("ResourceGoldTradeValue: 2500"));
 	}
@@ -52,7 +63,7 @@ public class ClassesTests
 		var t = new TestGame().SkipIntro();
 		t.Get<TraderClass>("trader").offeredamount = 130;
 		t.Set("HoldTraderForIAP", true);
-		t.Run("CompletePurchase trader");
+		t.Game.CompletePurchase("trader");
 		Assert.Equal(130, Gold);
 		Assert.Equal(1, t.Get<int>("Trades"));
 		Assert.False(t.Get<bool>("HoldTraderForIAP"));
@@ -139,7 +150,8 @@ public class ClassesTests
 	public void SaverKeepsWhatItIsGivenAcrossARelaunch()
 	{
 		var t = new TestGame().SkipIntro();
-		t.Run("increment food", "CompletePurchase gold0", "wait 1");
+		t.Game.CompletePurchase("gold0");
+		t.Run("increment food", "wait 1");
 		Saver.Set("Pi", 3.25f);
 		Saver.Set("When", new System.DateTime(2030, 1, 2, 3, 4, 5).ToString());
 		Saver.Save();

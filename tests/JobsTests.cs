@@ -53,15 +53,10 @@ public class JobsTests
 
 	// ---- trade ----
 
-	static TestGame WithTrader(bool paid = false)
+	static TestGame WithTrader()
 	{
 		var t = Start();
 		Civ("trade").owned = 1;
-		if (paid)
-		{
-			Saver.Set("SeenTraderBefore", true);
-			t.Set("TuneIAPTraderFrequency", 1f);
-		}
 		t.Run("paneSelect trade", "ForceTrader", "wait 1");
 		return t;
 	}
@@ -98,16 +93,6 @@ public class JobsTests
 		t.Get<TraderClass>("trader").requestedmaterial.owned = 0;
 		t.Run("wait 1");
 		Assert.Contains("(cannot press TraderPurchaseButton)", t.Run("press TraderPurchaseButton"));
-	}
-
-	[Fact]
-	public void PaidTraderGoesToTheStoreAndIsRefused()
-	{
-		var t = WithTrader(paid: true);
-		Assert.Equal(" $2.99", t.Game.TraderRequestedAmount.text);
-		t.Run("press TraderPurchaseButton", "wait 1");
-		Assert.Equal(0, Civ("gold").owned);
-		Assert.False(t.Get<bool>("HoldTraderForIAP"));
 	}
 
 	[Fact]
@@ -152,7 +137,7 @@ public class JobsTests
 		Assert.True(t.Game.WonderCompletedMenu.activeInHierarchy);
 		Assert.Equal(5, Civ("unemployed").owned);
 		t.Run("wonderBonus food");
-		Assert.Equal(1, t.Get<WonderClass>("wonder").food);
+		Assert.Equal((1, 1), (t.Get<WonderClass>("wonder").food, t.Get<WonderClass>("wonder").total));
 		Assert.Equal("+10%", t.Game.ResourceCrewBonusFood.text);
 	}
 

@@ -45,6 +45,27 @@ public class LaunchTests
 	}
 
 	[Fact]
+	public void WithoutTheServersTimeTheGamePlaysOfflineWithFrozenTimers()
+	{
+		Environment.SetEnvironmentVariable("CIV_SERVER", "http://127.0.0.1:9");
+		try
+		{
+			var t = new TestGame().SkipIntro();
+			Assert.True(Splash.PlayOffline);
+			TestGame.Civ("wood").owned = 2;
+			TestGame.Civ("skins").owned = 2;
+			t.Run("wait 1", "PopupButtonPressed 0", "paneSelect buildings", "press tent/PurchaseButtonPositive", "wait 10");
+			Assert.Equal(3600, TestGame.Civ("tent").Duration());
+			Assert.Equal(0, TestGame.Civ("tent").owned);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("CIV_SERVER", null);
+			Splash.PlayOffline = false;
+		}
+	}
+
+	[Fact]
 	public void ReturningLaunchRestoresWhatWasSaved()
 	{
 		var t = new TestGame().SkipIntro();

@@ -16,7 +16,7 @@ public class RowsTests
 		return t;
 	}
 
-	// Lets the entry's build timer run out (timers follow the real clock) and the tick finish it.
+	// Moves the entry's build timer far back and lets the tick finish it.
 	static List<string> FinishTimer(TestGame t, string id)
 	{
 		Civ(id).DurationStart = DateTime.Now.AddSeconds(-600);
@@ -91,22 +91,29 @@ public class RowsTests
 		var shown = t.Run("press tent/PurchaseButtonPositive");
 		Assert.Contains("ResourceWoodValue: 0", shown);
 		Assert.Contains("ResourceSkinsValue: 0", shown);
-		Assert.Contains("BuildingsPanePanel/tent/PurchaseCenter/DurationCounter: 4s", shown);
-		Civ("tent").DurationStart = Civ("tent").DurationStart.AddSeconds(-2);
-		Assert.Contains("BuildingsPanePanel/tent/PurchaseCenter/DurationCounter: 2s", t.Run("PopupButtonPressed 0", "wait 1"));
+		Assert.Contains("BuildingsPanePanel/tent/PurchaseCenter/DurationCounter: 5s", shown);
+		Assert.Contains("BuildingsPanePanel/tent/PurchaseCenter/DurationCounter: 2s", t.Run("PopupButtonPressed 0", "wait 3"));
 		Assert.Equal(0, Civ("tent").owned);
 		Assert.Contains("TickerMenu/TickerMenuChild0: BUILT 1 TENT", FinishTimer(t, "tent"));
 		Assert.Equal(1, Civ("tent").owned);
 		Assert.Contains("PurchaseRowPopulationTopValue:  1 max", t.Run("paneSelect population"));
 	}
 
+	[Theory]
+	[InlineData("standard", "conquest")]
+	[InlineData("crew", "crew")]
+	public void TheBattleStandardAndClanHallRowsGoOnceBought(string id, string pane)
+	{
+		var t = Game((id, 1));
+		t.Run("paneSelect " + pane);
+		Assert.False(t.Game.Rows[id].Row.activeSelf);
+	}
+
 	// A tent under way with a timer a few seconds old (the speed-up is offered after 2 s).
 	static TestGame TentUnderWay(int gold)
 	{
 		var t = Game(("wood", 10), ("skins", 10), ("gold", gold));
-		t.Run("paneSelect buildings", "press tent/PurchaseButtonPositive", "PopupButtonPressed 0");
-		Civ("tent").DurationStart = DateTime.Now.AddSeconds(-3);
-		t.Run("wait 1");
+		t.Run("paneSelect buildings", "press tent/PurchaseButtonPositive", "PopupButtonPressed 0", "wait 3");
 		return t;
 	}
 

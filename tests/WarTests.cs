@@ -63,6 +63,25 @@ public class WarTests
 	}
 
 	[Fact]
+	public void APrestigedCivWithNobodyLeftDoesNotStarve()
+	{
+		var t = Civ(("unemployed", 30), ("tent", 30), ("food", 50));
+		var shown = t.Run("BuildingsPrestige", "PopupButtonPressed 1", "wait 2");
+		Assert.False(Shows(shown, "starvation"));
+		Assert.Equal(0, t.Get<int>("ConsecutiveStarvations"));
+	}
+
+	[Fact]
+	public void APausedGameRunsNoTicks()
+	{
+		var t = Civ(("farmer", 10), ("food", 100));
+		t.Run("pause", "wait 10");
+		Assert.Equal(100, C("food").owned);
+		t.Run("resume", "wait 2");
+		Assert.True(C("food").owned > 100);
+	}
+
+	[Fact]
 	public void FedPeopleDoNotStarve()
 	{
 		var t = Civ(("unemployed", 30), ("food", 500));

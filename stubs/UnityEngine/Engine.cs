@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<Text, string> seenTexts = new Dictionary<Text, string>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static long frame;
+		static bool paused;
 		internal static double time;
 
 		// Game seconds per frame (Time.deltaTime).
@@ -107,8 +108,10 @@ namespace UnityEngine
 				}
 		}
 
+		// A paused (backgrounded) app runs no frames.
 		public static void Frame()
 		{
+			if (paused) return;
 			frame++;
 			List<Action> later = nextFrame.ToList();
 			nextFrame.Clear();
@@ -131,7 +134,7 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			double end = time + seconds - FrameTime / 2;
-			while (time < end) Frame();
+			while (!paused && time < end) Frame();
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, IEnumerator routine)
@@ -200,6 +203,7 @@ namespace UnityEngine
 		// The app goes to / comes back from the background: OnApplicationPause(paused) on every behaviour.
 		public static void Pause(bool paused)
 		{
+			Engine.paused = paused;
 			foreach (MonoBehaviour b in behaviours.ToList())
 				Guard(() => { if (Call(b, "OnApplicationPause", paused) is IEnumerator e) b.StartCoroutine(e); });
 		}
@@ -219,6 +223,7 @@ namespace UnityEngine
 			nextFrame.Clear();
 			seenTexts.Clear();
 			time = 0;
+			paused = false;
 			QuitRequested = false;
 			PlayerPrefs.Load();
 		}
