@@ -370,9 +370,9 @@ public partial class Game : MonoBehaviour
 				var split = eText.text.Split ('\"');
 				
 				// Each pass swaps the first "quoted" key for its translation, then splits the text
-				// again. The loop ends only when no pair of quotes is left, so a translation that
-				// itself contains a quote character would make it run again.
-				while (split.Length > 1) {
+				// again. The loop ends only when no pair of quotes is left (a lone quote stays), so a
+				// translation that itself contains a quote character would make it run again.
+				while (split.Length > 2) {
 					eText.text = eText.text.Replace ("\"" + split [1] + "\"", Loc.L (split [1]));
 					
 					// If the second character of the key is already upper case, the key is treated

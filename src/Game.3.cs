@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -597,7 +598,7 @@ public partial class Game : MonoBehaviour
 
 	public new virtual void SavePieceAdd(string Name, float Value)
 	{
-		SavePieceAdd(Name, Value.ToString());
+		SavePieceAdd(Name, Value.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public new virtual void SavePieceAdd(string Name, int Value)
@@ -700,7 +701,7 @@ public partial class Game : MonoBehaviour
 				// wins.
 				dictionary[pair[0]] = pair[1];
 			}
-			civObj.owned = float.Parse(dictionary["owned"]);
+			civObj.owned = float.Parse(dictionary["owned"], CultureInfo.InvariantCulture);
 			if (civObj.HasTimer)
 			{
 				if (dictionary.ContainsKey("DurationStart"))
@@ -722,7 +723,7 @@ public partial class Game : MonoBehaviour
 			}
 			if (civObj.id == "healer")
 			{
-				civObj.cureCount = float.Parse(dictionary["cureCount"]);
+				civObj.cureCount = float.Parse(dictionary["cureCount"], CultureInfo.InvariantCulture);
 			}
 			if (civObj.type == "unit")
 			{
@@ -750,7 +751,7 @@ public partial class Game : MonoBehaviour
 			wonder.piety = int.Parse(wonderValues["piety"]);
 			wonder.building = bool.Parse(wonderValues["building"]);
 			wonder.completed = bool.Parse(wonderValues["completed"]);
-			wonder.progress = float.Parse(wonderValues["progress"]);
+			wonder.progress = float.Parse(wonderValues["progress"], CultureInfo.InvariantCulture);
 		}
 		CivName = Saver.Get("CivName");
 		Menus.PlayerName = Saver.Get("RulerName");

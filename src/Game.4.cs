@@ -305,8 +305,7 @@ public partial class Game : MonoBehaviour
             Saver.Set("Trophies", int.Parse(setts[11]));
             YourCrew.FoundingDate = setts[12];
             ConquestSecondsRemaining = int.Parse(setts[13]);
-            if (int.Parse(setts[14]) == 1)
-                YourCrew.IsPrivate = true;
+            YourCrew.IsPrivate = int.Parse(setts[14]) == 1;
         
             Saver.Save();
             flag = true;
@@ -608,6 +607,7 @@ public partial class Game : MonoBehaviour
                 {
                     Popup("This clan is full");
                     CrewLoadingWheel.SetActive(false);
+                    CrewOutMenu.SetActive(true);
                 }
                 else
                     if (ParseYourCrew(Call.text))

@@ -57,7 +57,7 @@ public partial class Game : MonoBehaviour
             else
                 WonderProgressLimit.text = "(" + Loc.L("WonderLimitation") + ": " + civData["labourer"].getQtyName(0) + ")";
         } else {
-            string limited = null;
+            string limited = string.Empty;
             // Reports the first resource, in this order, that has run out, since any one at zero
             // halts the labourers.
             if (civData["food"].owned < 1)
@@ -139,7 +139,7 @@ public partial class Game : MonoBehaviour
             else multiplier = 100000;
             Req reqObj = null;
             Req offObj = null;
-            reqObj = mats[(int)Mathf.Floor(UnityEngine.Random.value * mats.Length)];
+            reqObj = mats[(int)Mathf.Clamp(Mathf.Floor(UnityEngine.Random.value * mats.Length), 0, mats.Length - 1)];
             trader.requestedmaterial = civData[reqObj.id];
             // Example: food 5000, random 0.5, multiplier 10, scalar 1 gives ceil(25000 + 1) =
             // 25001. The +1 keeps the amount at least 1.
@@ -155,7 +155,7 @@ public partial class Game : MonoBehaviour
             };
             if (Settings.Language == "English") TraderTop.text = titles[UnityEngine.Random.Range(0, titles.Length)];
             else TraderTop.text = Loc.L("Sale").ToUpper();
-            while (offObj == null || offObj.id == reqObj.id) offObj = mats[(int)Mathf.Floor(UnityEngine.Random.value * mats.Length)];
+            while (offObj == null || offObj.id == reqObj.id) offObj = mats[(int)Mathf.Clamp(Mathf.Floor(UnityEngine.Random.value * mats.Length), 0, mats.Length - 1)];
             trader.offeredmaterial = civData[offObj.id];
             // Offers are scaled by 1.4 over requests before the random factor.
             trader.offeredamount = (int)Mathf.Ceil(offObj.Amount * (UnityEngine.Random.value * multiplier * 1.4f * TuneTraderResourceScalar) + 1);
@@ -521,7 +521,7 @@ public partial class Game : MonoBehaviour
 
     public virtual void doLoot(CivObj attacker)
     {
-        CivObj victim = lootable[(int)Mathf.Floor(UnityEngine.Random.value * lootable.Count)];
+        CivObj victim = lootable[(int)Mathf.Clamp(Mathf.Floor(UnityEngine.Random.value * lootable.Count), 0, lootable.Count - 1)];
         // Steals up to 999 whole units, never more than the victim owns.
         float amount = Mathf.Floor(UnityEngine.Random.value * 1000);
 
@@ -542,7 +542,7 @@ public partial class Game : MonoBehaviour
 
     public virtual void doSack(CivObj attacker)
     {
-        CivObj victim = sackable[(int)Mathf.Floor(UnityEngine.Random.value * sackable.Count)];
+        CivObj victim = sackable[(int)Mathf.Clamp(Mathf.Floor(UnityEngine.Random.value * sackable.Count), 0, sackable.Count - 1)];
         string killmethod = "burned";
 
         if (victim.owned > 0) {

@@ -199,7 +199,7 @@ public partial class Game : MonoBehaviour
 				ParseUnfilled(CrewGrabber[1]);
 				for (int Index2 = 0; Index2 < ParsedUnfilledCrew.Count; Index2++)
 				{
-					if (Index2 == 0)
+					if (Index2 == 0 && ParsedUnfilledCrew.Count > 1)
 					{
 						MixedCrews.Add(ParsedUnfilledCrew[1]);
 					}

@@ -24,7 +24,7 @@ else //Scroll
 		if (MyCrewMessageRect.anchoredPosition.x < -MyCrewMessageRect.sizeDelta.x) //Repeat
 			MyCrewMessageRect.anchoredPosition = new Vector2(Mathf.Max(MyCrewMessageParent.sizeDelta.x, MyCrewMessageRect2.anchoredPosition.x + MyCrewMessageRect2.sizeDelta.x + 70), MyCrewMessageRect.anchoredPosition.y);
 		if (MyCrewMessageRect2.anchoredPosition.x < -MyCrewMessageRect2.sizeDelta.x) //Repeat
-			MyCrewMessageRect2.anchoredPosition = new Vector2(Mathf.Max(MyCrewMessageParent.sizeDelta.x, MyCrewMessageRect.anchoredPosition.x + MyCrewMessageRect.sizeDelta.x), MyCrewMessageRect2.anchoredPosition.y);
+			MyCrewMessageRect2.anchoredPosition = new Vector2(Mathf.Max(MyCrewMessageParent.sizeDelta.x, MyCrewMessageRect.anchoredPosition.x + MyCrewMessageRect.sizeDelta.x + 70), MyCrewMessageRect2.anchoredPosition.y);
 		yield return null;
 		}
 	}
@@ -356,7 +356,7 @@ if (Message == "Email") //Email
 else if (Message == "Text") //Text Message
 	{
 	var Body = "Join my clan in " + App.Name + " with invite code " + Saver.Get("CrewInviteCode") + ". It's free! http://evbebex.com/" + App.EvbebexURL + "/";
-	Application.OpenURL("sms:?body=" + Body);
+	Application.OpenURL("sms:?body=" + NEscapeURL(Body));
 	}
 else if (Message == "Tweet") //Twitter
 	Menu.ShareTwitter("Join my clan in " + App.Name + " with invite code " + Saver.Get("CrewInviteCode") + ". It's free! http://evbebex.com/" + App.EvbebexURL + "/");

@@ -47,6 +47,23 @@ public class ClanTests : IDisposable
 		return t;
 	}
 
+	// Points WWW at a loopback port that answers one request with body, or refuses it if null.
+	static TcpListener Serve(string body)
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		WWW.ServerAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+		if (body == null)
+			listener.Stop();
+		else
+			Task.Run(() =>
+			{
+				using TcpClient c = listener.AcceptTcpClient();
+				c.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body));
+			});
+		return listener;
+	}
+
 	static List<string> OpenHall(TestGame t) { return t.Run("paneSelect crew", "wait 1"); }
 
 	// The player as lord of a private clan (kept off other tests' lists) with member Bob.
@@ -188,6 +205,27 @@ public class ClanTests : IDisposable
 	}
 
 	[Fact]
+	public void ABoardFromAServerWhoseSecondListHoldsOnlyYourClanIsShown()
+	{
+		var t = LordWithBob(out _);
+		OpenHall(t);
+		string server = WWW.ServerAddress;
+		const string foxes = "Finn,Foxes,5,3,1,FOX,,2,7,_";
+		TcpListener listener = Serve(foxes + "~0~0~0~0~0`" + foxes + "`1");
+		try
+		{
+			var shown = t.Run("ChangeInCrewCategory 1", "wait 1");
+			Assert.Contains("CrewBoardsMenu/Panel/BoardRow6/NameBox/CrewBoardsName: Foxes", shown);
+			Assert.False(t.Game.CrewLoadingWheel.activeSelf);
+		}
+		finally
+		{
+			WWW.ServerAddress = server;
+			listener.Stop();
+		}
+	}
+
+	[Fact]
 	public void TheLordChangesTheMotto_AndTheServerKeepsIt()
 	{
 		var t = LordWithBob(out _);
@@ -270,17 +308,7 @@ public class ClanTests : IDisposable
 	{
 		var t = Launch();
 		string server = WWW.ServerAddress;
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		WWW.ServerAddress = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-		if (garbage)
-			Task.Run(() =>
-			{
-				using TcpClient c = listener.AcceptTcpClient();
-				c.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 7\r\nConnection: close\r\n\r\ngarbage"));
-			});
-		else
-			listener.Stop();
+		TcpListener listener = Serve(garbage ? "garbage" : null);
 		try
 		{
 			Assert.Contains("CustomPopupText: " + popup, OpenHall(t));

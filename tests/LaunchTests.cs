@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Issue 4: the first launch, the returning launch, another language, and the rules they rest on
@@ -68,33 +72,57 @@ public class LaunchTests
 	[Fact]
 	public void ReturningLaunchRestoresWhatWasSaved()
 	{
-		var t = new TestGame().SkipIntro();
-		string civ = t.Get<string>("CivName");
-		TestGame.Civ("wood").owned = 50;
-		TestGame.Civ("tent").owned = 3;
-		TestGame.Civ("barn").owned = 2;
-		TestGame.Civ("masonry").DurationStart = DateTime.Now.AddSeconds(-10);
-		TestGame.Civ("masonry").DurationTotal = 100;
-		var wonder = t.Get<WonderClass>("wonder");
-		wonder.total = 2; wonder.food = 3; wonder.building = true; wonder.progress = 42.5f;
-		t.Set("Trades", 7);
-		t.Set("EnemiesSlain", 11);
-		t.Set("RaidTargetMax", 2);
-		t.Set("SeenWonder", true);
-		t.Run("wait 3"); // GameTick saves every other second
+		// Saved where the decimal mark is a comma, as on a German device: fractions such as the
+		// wonder's progress come back whole.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			var t = new TestGame().SkipIntro();
+			string civ = t.Get<string>("CivName");
+			TestGame.Civ("wood").owned = 50;
+			TestGame.Civ("tent").owned = 3;
+			TestGame.Civ("barn").owned = 2;
+			TestGame.Civ("masonry").DurationStart = DateTime.Now.AddSeconds(-10);
+			TestGame.Civ("masonry").DurationTotal = 100;
+			var wonder = t.Get<WonderClass>("wonder");
+			wonder.total = 2; wonder.food = 3; wonder.building = true; wonder.progress = 42.5f;
+			t.Set("Trades", 7);
+			t.Set("EnemiesSlain", 11);
+			t.Set("RaidTargetMax", 2);
+			t.Set("SeenWonder", true);
+			t.Run("wait 3"); // GameTick saves every other second
 
-		var r = t.Relaunch();
-		var shown = r.Run("wait 0.1");
-		Assert.DoesNotContain(shown, s => s.StartsWith("CustomPopupText: Welcome"));
-		Assert.Contains("ResourceWoodValue: 50", shown);
-		Assert.Contains("TapBannerTitle: The Village of " + civ, shown);
-		Assert.Equal(3, TestGame.Civ("tent").owned);
-		Assert.Equal(2, TestGame.Civ("barn").owned);
-		Assert.Equal(100, TestGame.Civ("masonry").DurationTotal);
-		Assert.InRange(TestGame.Civ("masonry").Duration(), 80, 91);
-		wonder = r.Get<WonderClass>("wonder");
-		Assert.Equal((2, 3, true, 42.5f), (wonder.total, wonder.food, wonder.building, wonder.progress));
-		Assert.Equal((7, 11, 2, true), (r.Get<int>("Trades"), r.Get<int>("EnemiesSlain"), r.Get<int>("RaidTargetMax"), r.Get<bool>("SeenWonder")));
+			var r = t.Relaunch();
+			var shown = r.Run("wait 0.1");
+			Assert.DoesNotContain(shown, s => s.StartsWith("CustomPopupText: Welcome"));
+			Assert.Contains("ResourceWoodValue: 50", shown);
+			Assert.Contains("TapBannerTitle: The Village of " + civ, shown);
+			Assert.Equal(3, TestGame.Civ("tent").owned);
+			Assert.Equal(2, TestGame.Civ("barn").owned);
+			Assert.Equal(100, TestGame.Civ("masonry").DurationTotal);
+			Assert.InRange(TestGame.Civ("masonry").Duration(), 80, 91);
+			wonder = r.Get<WonderClass>("wonder");
+			Assert.Equal((2, 3, true, 42.5f), (wonder.total, wonder.food, wonder.building, wonder.progress));
+			Assert.Equal((7, 11, 2, true), (r.Get<int>("Trades"), r.Get<int>("EnemiesSlain"), r.Get<int>("RaidTargetMax"), r.Get<bool>("SeenWonder")));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public async Task ALoneQuoteInASceneTextIsLeftAsItIs()
+	{
+		var t = new TestGame();
+		var root = new GameObject("Root");
+		var text = new GameObject("Note").AddComponent<Text>();
+		text.transform.parent = root.transform;
+		text.text = "A 5\" drum";
+		Task traverse = Task.Run(() => t.Game.TraverseMenuHierarchy(root.transform));
+		Assert.Same(traverse, await Task.WhenAny(traverse, Task.Delay(5000)));
+		Assert.Equal("A 5\" drum", text.text);
 	}
 
 	[Fact]
