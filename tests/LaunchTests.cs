@@ -73,7 +73,7 @@ public class LaunchTests
 	public void ReturningLaunchRestoresWhatWasSaved()
 	{
 		// Saved where the decimal mark is a comma, as on a German device: fractions such as the
-		// wonder's progress come back whole.
+		// wonder's 42.5% come back unchanged.
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
