@@ -13,7 +13,6 @@ public partial class Game : MonoBehaviour
         if (maxPop == 999999999)
             maxPop = civSizes[civSizes.Length - 1].min_pop * 2;
 
-        int BuildingsTotal = maxPop;
         int DefenseLevel = (int)Mathf.Pow(Mathf.Ceil(raiding.epop * 0.04f * TuneArmyScalar) + 10, TuneArmySize);
         bool plunderedkingdom;
         plunderedkingdom = default(bool);
@@ -56,18 +55,18 @@ public partial class Game : MonoBehaviour
 
         string plundered;
         plundered = string.Empty;
-        bool plunderedgold;
-        plunderedgold = default(bool);
+        bool stolesomething;
+        stolesomething = default(bool);
         Req[] minus = new Req[lootable.Count];
         int index;
         index = default(int);
         int amountplundered;
         for (; index < lootable.Count; index++)
         {
-            amountplundered = (int)Mathf.Floor(Mathf.Min(Mathf.Round(BuildingsTotal * UnityEngine.Random.value * TuneOfflineRaidLoot), civData[lootable[index].id].owned));
+            amountplundered = (int)Mathf.Floor(Mathf.Min(Mathf.Round(maxPop * UnityEngine.Random.value * TuneOfflineRaidLoot), civData[lootable[index].id].owned));
             if (amountplundered > 0)
             {
-                plunderedgold = true;
+                stolesomething = true;
                 if (plundered != string.Empty)
                     plundered += ", ";
             
@@ -93,8 +92,8 @@ public partial class Game : MonoBehaviour
         }
 
         bool killedsomething = killedtroops;
-        if (plunderedgold || killedsomething)
-            if (plunderedgold)
+        if (stolesomething || killedsomething)
+            if (stolesomething)
                 if (Settings.Language == "English")
                     Popup("You were raided by " + plunderedkingdomtext + AsyncRaidPlayerName + ". The kingdom of " + AsyncRaidCivName + " killed " + (killedsoldiers + killedarchers + killedknights).ToString() + " troops and stole: " + plundered);
                 else
