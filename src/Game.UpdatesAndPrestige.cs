@@ -60,9 +60,9 @@ public partial class Game : MonoBehaviour
                 // shows a sliver. Example: DurationTotal 100 with 75 seconds left gives 0.05 +
                 // 0.25 * 0.95 = 0.2875. A DurationTotal of zero never reaches this line, because
                 // Duration() must be above zero here.
-                var tDurationLeft = 0.05f + ( ( dTotal - tDurationCurrent ) * 1f / dTotal) * 0.95f;
+                var fillFraction = 0.05f + ( ( dTotal - tDurationCurrent ) * 1f / dTotal) * 0.95f;
                 var fillScale = row.DurationFill.localScale;
-                fillScale.x = tDurationLeft;
+                fillScale.x = fillFraction;
                 row.DurationFill .localScale = fillScale;
             }
             secondsLeft = tDurationCurrent;
