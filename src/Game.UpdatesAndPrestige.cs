@@ -88,16 +88,14 @@ public partial class Game : MonoBehaviour
             // and pay to skip it.
             if ( ( dTotal - tDurationCurrent ) < 2 ) {
                 (row.PurchaseButtonP).interactable = ( false );
-                var _tDurationDialog = 0.5f;
                 var _graphicColor = (row.DurationGold).color;
-                _graphicColor.a = _tDurationDialog;
+                _graphicColor.a = 0.5f;
                 (row.DurationGold).color =  _graphicColor;
             }
             else {
                 (row.PurchaseButtonP).interactable = ( true );
-                var _tDurationDialog = 1f;
                 var _graphicColor = (row.DurationGold).color;
-                _graphicColor.a = _tDurationDialog;
+                _graphicColor.a = 1f;
                 (row.DurationGold).color =  _graphicColor;
             }
             row.PurchaseValuePText .fontSize = 36;
@@ -399,16 +397,14 @@ public partial class Game : MonoBehaviour
             // CrewPietyRequirement. Otherwise the button text is dimmed to a quarter alpha.
             if ( ( ( CrewNameApproved && CrewTagApproved ) && ! ( civData[ "piety" ].owned < CrewPietyRequirement ) ) ) {
                 (CrewCreateButton).interactable = ( true );
-                var _tCrewDialog = 1;
                 var _graphicColor = (CrewCreateButtonText).color;
-                _graphicColor.a = _tCrewDialog;
+                _graphicColor.a = 1;
                 (CrewCreateButtonText).color =  _graphicColor;
             }
             else {
                 (CrewCreateButton).interactable = ( false );
-                var _tCrewDialog = 0.25f;
                 var _graphicColor = (CrewCreateButtonText).color;
-                _graphicColor.a = _tCrewDialog;
+                _graphicColor.a = 0.25f;
                 (CrewCreateButtonText).color =  _graphicColor;
             }
             if ( ( civData[ "piety" ].owned < CrewPietyRequirement ) )
