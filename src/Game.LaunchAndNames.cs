@@ -140,14 +140,14 @@ public partial class Game : MonoBehaviour
 		if(Settings.Language != "English")
 			JournalHistoryText.text = "";
 		
-		foreach (string iRMR in Rows.Keys) 
+		foreach (string key in Rows.Keys) 
 		{
-				(Rows [iRMR].Row.GetComponent (typeof(RectTransform)) as RectTransform
+				(Rows [key].Row.GetComponent (typeof(RectTransform)) as RectTransform
 				).localScale = Vector3.one;
 				var g=0;
-				var temppos = (Rows [iRMR].Row.GetComponent (typeof(RectTransform)) as RectTransform).localPosition;                
+				var temppos = (Rows [key].Row.GetComponent (typeof(RectTransform)) as RectTransform).localPosition;                
 				temppos.z = g;
-				(Rows [iRMR].Row.GetComponent (typeof(RectTransform)) as RectTransform
+				(Rows [key].Row.GetComponent (typeof(RectTransform)) as RectTransform
 				).localPosition = temppos;
 		}
 		// The array is sized from TradeIAPImages, but the five amounts and the loop below use
