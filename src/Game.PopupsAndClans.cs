@@ -357,15 +357,15 @@ public partial class Game : MonoBehaviour
 
     public virtual int CrewSortMembers(CrewMember a, CrewMember b)
     {
-        int item = a.Trophies;
-        int trophies = b.Trophies;
-        if (item == trophies)
+        int aScore = a.Trophies;
+        int bScore = b.Trophies;
+        if (aScore == bScore)
         {
-            item = a.Skulls;
-            trophies = b.Skulls;
+            aScore = a.Skulls;
+            bScore = b.Skulls;
         }
 
-        return trophies.CompareTo(item);
+        return bScore.CompareTo(aScore);
     }
 
     public virtual void CrewConnectionError()
