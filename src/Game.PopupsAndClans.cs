@@ -554,15 +554,15 @@ public partial class Game : MonoBehaviour
             if (index < Crews.Count)
             {
                 JoinCrewRows[index].SetActive(true);
-                string s2 = string.Empty;
-                string s = string.Empty;
+                string mottoOpen = string.Empty;
+                string mottoClose = string.Empty;
                 if (Crews[index].Motto != string.Empty)
                 {
-                    s2 = " - \"";
-                    s = "\"";
+                    mottoOpen = " - \"";
+                    mottoClose = "\"";
                 }
 
-                JoinCrewTops[index].text = "(" + Crews[index].Tag + ") " + Loc.L("Lord") + " " + Crews[index].AdminName + s2 + Crews[index].Motto + s;
+                JoinCrewTops[index].text = "(" + Crews[index].Tag + ") " + Loc.L("Lord") + " " + Crews[index].AdminName + mottoOpen + Crews[index].Motto + mottoClose;
                 JoinCrewTops2[index].text = JoinCrewTops[index].text;
                 JoinCrewNames[index].text = Crews[index].Name;
                 JoinCrewTrophies[index].text = Crews[index].Trophies.ToString();
