@@ -32,7 +32,7 @@ public partial class Game : MonoBehaviour
                 row.PurchaseValuePText.text = purchaseObj.DurationCost.ToString();
                 row.PurchaseButtonP.image.sprite = ButtonGold;
             }
-            ( ( (Component)row.DurationGold ).transform.parent ) .gameObject .SetActive ( true );
+            ( ( row.DurationGold ).transform.parent ) .gameObject .SetActive ( true );
             row.DurationBar .SetActive ( true );
             row.Requirements .SetActive ( false );
             ( row.DurationCounter ) .gameObject .SetActive ( true );
@@ -102,7 +102,7 @@ public partial class Game : MonoBehaviour
             return true;
         }
         else {
-            ( ( (Component)row.DurationGold ).transform.parent ) .gameObject .SetActive ( false );
+            ( ( row.DurationGold ).transform.parent ) .gameObject .SetActive ( false );
             row.DurationBar .SetActive ( false );
             row.Requirements .SetActive ( true );
             // DurationCounter is null-checked only on this branch. The active branch above uses it
@@ -182,7 +182,7 @@ public partial class Game : MonoBehaviour
         GameObject rowObj;
         ;
         foreach ( var item in upgradeData ){
-            obj = (CivObj)item;
+            obj = item;
             rowObj = Instantiate ( PurchaseRowBuildingPrefab ) as GameObject;
             AddToRowDictionary ( obj , rowObj );
             ( Rows[ obj.id ].PurchaseButtonIcon ) .gameObject .SetActive ( true );
@@ -221,10 +221,10 @@ public partial class Game : MonoBehaviour
     public virtual float WonderBoost ( int WonderVal )
     {
         if ( HaveAllWonders() ) {
-            return ( (float)WonderVal * 1f / 6.6666665f );
+            return ( WonderVal * 1f / 6.6666665f );
         }
         else {
-            return ( (float)WonderVal / 10f );
+            return ( WonderVal / 10f );
         }
     }
 
