@@ -368,13 +368,13 @@ public partial class Game : MonoBehaviour
 
     public virtual int plague(int sickNum)
     {
-        int healthGain = 0;
+        int infected = 0;
 
         updatePopulation();
         // heal(job, -1) returns -1 or 0, so the negated sum is the number of workers actually
         // infected. An empty job from randomHealthyWorker adds nothing.
-        for (int i = 0; i < sickNum; i++) healthGain += -heal(randomHealthyWorker(), -1);
-        return healthGain;
+        for (int i = 0; i < sickNum; i++) infected += -heal(randomHealthyWorker(), -1);
+        return infected;
     }
 
     public virtual string getNextPatient()
@@ -475,11 +475,11 @@ public partial class Game : MonoBehaviour
     public virtual void doFight(CivObj attacker, CivObj defender)
     {
         if (attacker.owned <= 0 || defender.owned <= 0) return;
-        int palYes = 0;
+        int palisadeDefends = 0;
         if (defender.alignment == "player" && !(civData["palisade"].owned <= 0))
-            palYes = 1;
+            palisadeDefends = 1;
         // The palisade only weakens attackers when the player is the defender.
-        float palMod = palYes * civData["palisade"].efficiency();
+        float palMod = palisadeDefends * civData["palisade"].efficiency();
         // Both losses are computed from the sizes before either is subtracted, so neither side
         // strikes first. defLosses is what the defender inflicts and is taken from the attacker;
         // attLosses is the reverse. Each is capped at the size of the side that suffers it.
@@ -513,8 +513,8 @@ public partial class Game : MonoBehaviour
         } else {
             // With no healthy victim, a random share of the attackers scaled by killFatigue
             // leaves.
-            float killer = Mathf.Ceil(attacker.owned * UnityEngine.Random.value * attacker.killFatigue);
-            attacker.owned -= killer;
+            float leaving = Mathf.Ceil(attacker.owned * UnityEngine.Random.value * attacker.killFatigue);
+            attacker.owned -= leaving;
         }
         updatePopulation();
     }
