@@ -19,25 +19,21 @@ public partial class Game : MonoBehaviour
 			if (rect[Level1].sizeDelta.x < (((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x - 70f))
 			{
 				needsBobble[Level1] = false;
-				float Progress2 = (((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x) / 2f - rect[Level1].sizeDelta.x / 2f;
 				Vector2 VarPos = rect[Level1].anchoredPosition;
-				VarPos.x = Progress2;
+				VarPos.x = (((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x) / 2f - rect[Level1].sizeDelta.x / 2f;
 				rect[Level1].anchoredPosition = VarPos;
-				int Progress2a = 9999;
 				Vector2 VarPos2 = rect2[Level1].anchoredPosition;
-				VarPos2.x = Progress2a;
+				VarPos2.x = 9999;
 				rect2[Level1].anchoredPosition = VarPos2;
 			}
 			else
 			{
 				needsBobble[Level1] = true;
-				int LastWonder = 100;
 				Vector2 VarPos = rect[Level1].anchoredPosition;
-				VarPos.x = LastWonder;
+				VarPos.x = 100;
 				rect[Level1].anchoredPosition = VarPos;
-				float Progress2a = rect[Level1].anchoredPosition.x + rect[Level1].sizeDelta.x + 60f;
 				Vector2 VarPos2 = rect2[Level1].anchoredPosition;
-				VarPos2.x = Progress2a;
+				VarPos2.x = rect[Level1].anchoredPosition.x + rect[Level1].sizeDelta.x + 60f;
 				rect2[Level1].anchoredPosition = VarPos2;
 			}
 		}
@@ -49,26 +45,22 @@ public partial class Game : MonoBehaviour
 				{
 					continue;
 				}
-				float Progress2 = rect[Level1].anchoredPosition.x - 50f * Time.deltaTime * TheCanvas.scaleFactor;
 				Vector2 VarPos = rect[Level1].anchoredPosition;
-				VarPos.x = Progress2;
+				VarPos.x = rect[Level1].anchoredPosition.x - 50f * Time.deltaTime * TheCanvas.scaleFactor;
 				rect[Level1].anchoredPosition = VarPos;
-				float Progress2a = rect2[Level1].anchoredPosition.x - 50f * Time.deltaTime * TheCanvas.scaleFactor;
 				Vector2 VarPos2 = rect2[Level1].anchoredPosition;
-				VarPos2.x = Progress2a;
+				VarPos2.x = rect2[Level1].anchoredPosition.x - 50f * Time.deltaTime * TheCanvas.scaleFactor;
 				rect2[Level1].anchoredPosition = VarPos2;
 				if (rect[Level1].anchoredPosition.x < (0f - rect[Level1].sizeDelta.x))
 				{
-					float i = Mathf.Max(((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x, rect2[Level1].anchoredPosition.x + rect2[Level1].sizeDelta.x + 60f);
 					Vector2 VarPos3 = rect[Level1].anchoredPosition;
-					VarPos3.x = i;
+					VarPos3.x = Mathf.Max(((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x, rect2[Level1].anchoredPosition.x + rect2[Level1].sizeDelta.x + 60f);
 					rect[Level1].anchoredPosition = VarPos3;
 				}
 				if (rect2[Level1].anchoredPosition.x < (0f - rect2[Level1].sizeDelta.x))
 				{
-					float i = Mathf.Max(((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x, rect[Level1].anchoredPosition.x + rect[Level1].sizeDelta.x + 60f);
 					Vector2 VarPos3 = rect2[Level1].anchoredPosition;
-					VarPos3.x = i;
+					VarPos3.x = Mathf.Max(((RectTransform) PurchaseRowCrewJoin.GetComponent(typeof(RectTransform))).sizeDelta.x + PurchaseRowCrewJoinPurchaseCenter.sizeDelta.x + PurchaseRowCrewJoinMessageMask.sizeDelta.x, rect[Level1].anchoredPosition.x + rect[Level1].sizeDelta.x + 60f);
 					rect2[Level1].anchoredPosition = VarPos3;
 				}
 			}
