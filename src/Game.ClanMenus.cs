@@ -116,14 +116,14 @@ for (int x = 0; x < CrewMembersLimit; x++)
 
 public virtual void MyCrewShowMotto () //Show unabridged motto
 {
-string brackets = "";
-string Spaces = "";
+string closingQuote = "";
+string separator = "";
 if (YourCrew.Motto != "")
 	{
-	Spaces = " - \"";
-	brackets = "\"";
+	separator = " - \"";
+	closingQuote = "\"";
 	}
-MyCrewMessage.text = "[" + Loc.L("Lord") + "] " + YourCrew.AdminName + Spaces + YourCrew.Motto + brackets;
+MyCrewMessage.text = "[" + Loc.L("Lord") + "] " + YourCrew.AdminName + separator + YourCrew.Motto + closingQuote;
 
 //Second line
 MyCrewMessage2.text = MyCrewMessage.text;
@@ -320,7 +320,6 @@ public virtual void CrewMottoSubmit ()
 {
 //Send to database
 var form = new WWWForm();
-var SaveCrewID = Saver.GetInt("CrewID");
 string CrewParam = NEscapeURL(CrewMottoSubmitBox.text);
 var scrb = Hash(Hash("SALT_PART_1" + Settings.DeviceID + "SALT_PART_2") + "SALT_PART_3" + Hash(CrewParam + "SALT_PART_4"));
 form.AddField("DeviceID", Settings.DeviceID);
