@@ -240,7 +240,6 @@ public partial class Game : MonoBehaviour
 		TimeSinceLastCrewButton = 60;
 		Saver.Set("Skulls", Saver.GetInt("Skulls") + SkullsFromRaid);
 		Saver.Set("Trophies", Saver.GetInt("Trophies") + TrophiesFromRaid);
-		int CrewID = Saver.GetInt("CrewID");
 		string scra = Hash(Hash(Hash("<advance-salt-1>" + Settings.DeviceID + "<advance-salt-2>") + "<advance-salt-3>" + Hash(NEscapeURL(Menus.PlayerName) + "<advance-salt-4>" + (3 * (SkullsFromRaid + TrophiesFromRaid + 7)) + Saver.Get("Secret"))));
 		WWWForm form = new WWWForm();
 		form.AddField("DeviceID", Settings.DeviceID);
