@@ -96,10 +96,10 @@ public partial class Game : MonoBehaviour
         if (civData["trade"].owned > 0) TradeCounter++;
         // 0 means no delay is stored yet. Random.Range with ints excludes the upper bound, so the
         // delay is 120 to 999 counted ticks.
-        int rand = Saver.GetInt("delayMult");
-        if (rand == 0) Saver.Set("delayMult", UnityEngine.Random.Range(120, 1000));
+        int delay = Saver.GetInt("delayMult");
+        if (delay == 0) Saver.Set("delayMult", UnityEngine.Random.Range(120, 1000));
         float cashChance;
-        if (TradeCounter > rand || object.Equals(ForceTraderAppearance, true)) {
+        if (TradeCounter > delay || object.Equals(ForceTraderAppearance, true)) {
             ForceTraderAppearance = false;
             TradeCounter = 0;
             Saver.Set("delayMult", UnityEngine.Random.Range(120, 1000));
