@@ -466,9 +466,6 @@ public partial class Game : MonoBehaviour
     public virtual void updateUpgrades()
     {
         UnemployedConquestValue.transform.parent.gameObject.SetActive((civData["standard"].owned > 0));
-        bool startAid = false;
-        if (ActivePane == "upgrades")
-            startAid = true;
         RowUpdateState tally = new RowUpdateState();
         tally.count = 0;
         tally.first = true;
