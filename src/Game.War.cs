@@ -53,13 +53,13 @@ public partial class Game : MonoBehaviour
 
 	public virtual float getCasualtyMod(string attackerId, string defenderId)
 	{
-		string a = attackerId.StartsWith("e") ? attackerId.Substring(1) : attackerId;
-		string d = defenderId.StartsWith("e") ? defenderId.Substring(1) : defenderId;
-		if (a == "dragon")
+		string attacker = attackerId.StartsWith("e") ? attackerId.Substring(1) : attackerId;
+		string defender = defenderId.StartsWith("e") ? defenderId.Substring(1) : defenderId;
+		if (attacker == "dragon")
 		{
 			return 2f;
 		}
-		if ((a == "knight" && d == "soldier") || (a == "soldier" && d == "archer") || (a == "archer" && d == "knight"))
+		if ((attacker == "knight" && defender == "soldier") || (attacker == "soldier" && defender == "archer") || (attacker == "archer" && defender == "knight"))
 		{
 			return 1.5f;
 		}
