@@ -1321,27 +1321,27 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// <summary>
     /// The product id string is the only thing that tells these five purchase calls apart.
     /// </summary>
-    internal void adf()
+    internal void PurchaseGold0()
     {
         Menu.Purchase("gold0");
     }
 
-    internal void adg()
+    internal void PurchaseGold1()
     {
         Menu.Purchase("gold1");
     }
 
-    internal void adh()
+    internal void PurchaseGold2()
     {
         Menu.Purchase("gold2");
     }
 
-    internal void adi()
+    internal void PurchaseGold3()
     {
         Menu.Purchase("gold3");
     }
 
-    internal void adj()
+    internal void PurchaseGold4()
     {
         Menu.Purchase("gold4");
     }
@@ -1352,7 +1352,7 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// still positive only the cost is updated. Once it reaches zero or below, the whole pending
     /// DurationQuantity is handed to FinishPurchase in one call.
     /// </summary>
-    internal void adk(CivObj elem)
+    internal void TickTimedPurchase(CivObj elem)
     {
         if (elem.DurationQuantity > 0)
             if (elem.Duration() > 0)
@@ -1386,10 +1386,10 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// <summary>
     /// Clears the owned count. The returned value is the assigned one, so it is always 0.
     /// </summary>
-    internal int adm(CivObj elem) { return (int)(elem.owned = 0); }
+    internal int ClearOwned(CivObj elem) { return (int)(elem.owned = 0); }
 
     /// <summary>
     /// Same as the method above: clears owned and always returns 0.
     /// </summary>
-    internal int adn(CivObj elem) { return (int)(elem.owned = 0); }
+    internal int ZeroOwned(CivObj elem) { return (int)(elem.owned = 0); }
 }

@@ -276,7 +276,7 @@ public partial class Game : MonoBehaviour
 	{
 		while (true)
 		{
-			HaveTimers.ForEach(adk);
+			HaveTimers.ForEach(TickTimedPurchase);
 			doFarmers();
 			doWoodcutters();
 			doMiners();
