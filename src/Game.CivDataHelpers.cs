@@ -1366,12 +1366,12 @@ public partial class Game : UnityEngine.MonoBehaviour
     /// place, then falls back to the "party" group. If both are empty it wins outright through
     /// onWin and no combatant is touched.
     /// </summary>
-    internal void adl(CivObj attacker)
+    internal void MobAttack(CivObj attacker)
     {
         // The closure object is built before the owned check, so it exists even when the method
         // returns early.
-        Game.l closure = new Game.l();
-        closure.afi = attacker;
+        Game.AttackerRef closure = new Game.AttackerRef();
+        closure.attacker = attacker;
         if (0 >= attacker.owned)
             return;
         System.Collections.Generic.List<CivObj> combatants = getCombatants(attacker.place, "player");
@@ -1380,7 +1380,7 @@ public partial class Game : UnityEngine.MonoBehaviour
         if (combatants.Count == 0)
             attacker.onWin();
         else
-            combatants.ForEach(CompilerGenerated.hz.Adapt(new CompilerGenerated.hr(new Game.af(closure, this).Invoke)));
+            combatants.ForEach(new Game.MobFightAction(closure, this).Invoke);
     }
 
     /// <summary>

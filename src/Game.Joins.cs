@@ -101,47 +101,31 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	[Serializable]
-	internal class l
-	{
-		internal CivObj afi;
-	}
-
 	/// <summary>
-	/// adl's per-combatant step, the same as doMobs' inner one.
+	/// MobAttack's per-combatant step, the same as doMobs' inner one.
 	/// </summary>
 	[Serializable]
-	internal class af
+	internal class MobFightAction
 	{
-		internal Game.l closure;
+		internal Game.AttackerRef attackerRef;
 		internal Game game;
 
-		public af(Game.l a, Game b)
+		public MobFightAction(Game.AttackerRef a, Game b)
 		{
-			closure = a;
+			attackerRef = a;
 			game = b;
 		}
 
 		public void Invoke(CivObj combatant)
 		{
-			game.doFight(closure.afi, combatant);
-			if (game.doAttritions(closure.afi, combatant) > 0)
+			game.doFight(attackerRef.attacker, combatant);
+			if (game.doAttritions(attackerRef.attacker, combatant) > 0)
 			{
-				closure.afi.owned = 0;
+				attackerRef.attacker.owned = 0;
 				combatant.owned = 0;
 			}
-			else if (closure.afi.owned > 0)
-				closure.afi.onWin();
+			else if (attackerRef.attacker.owned > 0)
+				attackerRef.attacker.onWin();
 		}
-	}
-}
-
-internal static class CompilerGenerated
-{
-	public delegate void hr(CivObj elem);
-
-	internal static class hz
-	{
-		public static Action<CivObj> Adapt(hr callable) { return callable.Invoke; }
 	}
 }
