@@ -5,9 +5,9 @@ using UnityEngine.UI;
 
 public partial class Game : MonoBehaviour
 {
-	internal sealed partial class bp : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class HandleBuildingSpriteGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class bq : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class HandleBuildingSpriteEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			public override bool MoveNext()
 			{
@@ -193,11 +193,11 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class br : Boo.Lang.GenericGenerator<WWW>
+	internal sealed class SecretRaidDataGenerator : Boo.Lang.GenericGenerator<WWW>
 	{
 		internal Game game;
 
-		public br(Game self_)
+		public SecretRaidDataGenerator(Game self_)
 		{
 			game = self_;
 		}
@@ -256,13 +256,13 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class bt : Boo.Lang.GenericGenerator<WWW>
+	internal sealed class TryRaidGenerator : Boo.Lang.GenericGenerator<WWW>
 	{
 		internal int civSize;
 
 		internal Game game;
 
-		public bt(int CivSize, Game self_)
+		public TryRaidGenerator(int CivSize, Game self_)
 		{
 			civSize = CivSize;
 			game = self_;
@@ -404,11 +404,11 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class ce : Boo.Lang.GenericGenerator<object>
+	internal sealed class MoveSpritesGenerator : Boo.Lang.GenericGenerator<object>
 	{
 		internal Game game;
 
-		public ce(Game self_)
+		public MoveSpritesGenerator(Game self_)
 		{
 			game = self_;
 		}
@@ -678,11 +678,11 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class ck : Boo.Lang.GenericGenerator<WaitForSeconds>
+	internal sealed class SpawnDustGenerator : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
 		internal Game game;
 
-		public ck(Game self_)
+		public SpawnDustGenerator(Game self_)
 		{
 			game = self_;
 		}
@@ -732,11 +732,11 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed class cw : Boo.Lang.GenericGenerator<object>
+	internal sealed class SlideInGenerator : Boo.Lang.GenericGenerator<object>
 	{
 		internal Game game;
 
-		public cw(Game self_)
+		public SlideInGenerator(Game self_)
 		{
 			game = self_;
 		}
@@ -798,7 +798,7 @@ public partial class Game : MonoBehaviour
 	}
 
 	[System.Serializable]
-	internal sealed partial class da : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class ExtraSlideGenerator : Boo.Lang.GenericGenerator<object>
 	{
 		internal int index;
 
@@ -806,7 +806,7 @@ public partial class Game : MonoBehaviour
 
 		internal Game game;
 
-		public da(int Index, float PreviousWidth, Game self_)
+		public ExtraSlideGenerator(int Index, float PreviousWidth, Game self_)
 		{
 			index = Index;
 			previousWidth = PreviousWidth;
@@ -815,7 +815,7 @@ public partial class Game : MonoBehaviour
 
 		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
 		{
-			return new db(index, previousWidth, game);
+			return new ExtraSlideEnumerator(index, previousWidth, game);
 		}
 	}
 }

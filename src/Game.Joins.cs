@@ -8,39 +8,39 @@ using UnityEngine.UI;
 // those classes (and of adl's closure) that the decompiled files left out.
 public partial class Game : MonoBehaviour
 {
-	public virtual IEnumerator SlideIn() { return new cw(this).GetEnumerator(); }
+	public virtual IEnumerator SlideIn() { return new SlideInGenerator(this).GetEnumerator(); }
 
 	public virtual IEnumerator FlashNotifications() { return new NotificationPulse(this).GetEnumerator(); }
 
-	public virtual IEnumerator SecretRaidData() { return new br(this).GetEnumerator(); }
+	public virtual IEnumerator SecretRaidData() { return new SecretRaidDataGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator TryRaid(int CivSize) { return new bt(CivSize, this).GetEnumerator(); }
+	public virtual IEnumerator TryRaid(int CivSize) { return new TryRaidGenerator(CivSize, this).GetEnumerator(); }
 
-	public virtual IEnumerator MoveSprites() { return new ce(this).GetEnumerator(); }
+	public virtual IEnumerator MoveSprites() { return new MoveSpritesGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator SpawnDust() { return new ck(this).GetEnumerator(); }
+	public virtual IEnumerator SpawnDust() { return new SpawnDustGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator ExtraSlide(int Index, float PreviousWidth) { return new da(Index, PreviousWidth, this).GetEnumerator(); }
+	public virtual IEnumerator ExtraSlide(int Index, float PreviousWidth) { return new ExtraSlideGenerator(Index, PreviousWidth, this).GetEnumerator(); }
 
-	public virtual IEnumerator HandleBuildingSprite(RectTransform[] Sprites, int Amount) { return new bp(Sprites, Amount, this).GetEnumerator(); }
+	public virtual IEnumerator HandleBuildingSprite(RectTransform[] Sprites, int Amount) { return new HandleBuildingSpriteGenerator(Sprites, Amount, this).GetEnumerator(); }
 
 	[Serializable]
-	internal sealed partial class bp : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class HandleBuildingSpriteGenerator : Boo.Lang.GenericGenerator<object>
 	{
 		internal RectTransform[] ama;
 		internal int amb;
 		internal Game amc;
 
-		public bp(RectTransform[] Sprites, int Amount, Game self_)
+		public HandleBuildingSpriteGenerator(RectTransform[] Sprites, int Amount, Game self_)
 		{
 			ama = Sprites;
 			amb = Amount;
 			amc = self_;
 		}
 
-		public override IEnumerator<object> GetEnumerator() { return new bq(ama, amb, amc); }
+		public override IEnumerator<object> GetEnumerator() { return new HandleBuildingSpriteEnumerator(ama, amb, amc); }
 
-		internal sealed partial class bq
+		internal sealed partial class HandleBuildingSpriteEnumerator
 		{
 			internal bool akw, akx, ali;
 			internal List<RectTransform> aky;
@@ -54,7 +54,7 @@ public partial class Game : MonoBehaviour
 			internal int amb;
 			internal Game amc;
 
-			public bq(RectTransform[] Sprites, int Amount, Game self_)
+			public HandleBuildingSpriteEnumerator(RectTransform[] Sprites, int Amount, Game self_)
 			{
 				ama = Sprites;
 				amb = Amount;
@@ -68,13 +68,13 @@ public partial class Game : MonoBehaviour
 	/// AmountToScroll move by the difference, so the line keeps its gap to the next one.
 	/// </summary>
 	[Serializable]
-	internal sealed class db : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+	internal sealed class ExtraSlideEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
 	{
 		internal int index;
 		internal float previousWidth;
 		internal Game game;
 
-		public db(int Index, float PreviousWidth, Game self_)
+		public ExtraSlideEnumerator(int Index, float PreviousWidth, Game self_)
 		{
 			index = Index;
 			previousWidth = PreviousWidth;
