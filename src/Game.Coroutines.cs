@@ -18,174 +18,174 @@ public partial class Game : MonoBehaviour
 				case 2:
 					break;
 				default:
-					akw = default(bool);
-					akx = default(bool);
+					isTownsfolk = default(bool);
+					isResource = default(bool);
 					// Only the pools for unemployed townsfolk and for food, wood and stone get
 					// special motion. Townsfolk bob and run faster than the backdrop. Resources
 					// hop once while spinning. Any other pool just slides with the foreground.
-					if (Boo.Lang.Runtime.RuntimeServices.op_Equality((System.Array)ama, (System.Array)amc.BuildingSpriteDictionary["unemployed"]))
+					if (Boo.Lang.Runtime.RuntimeServices.op_Equality(sprites, game.BuildingSpriteDictionary["unemployed"]))
 					{
-						akw = true;
+						isTownsfolk = true;
 					}
 					else
 					{
-						if (Boo.Lang.Runtime.RuntimeServices.op_Equality((System.Array)ama, (System.Array)amc.BuildingSpriteDictionary["food"]) || Boo.Lang.Runtime.RuntimeServices.op_Equality((System.Array)ama, (System.Array)amc.BuildingSpriteDictionary["wood"]) || Boo.Lang.Runtime.RuntimeServices.op_Equality((System.Array)ama, (System.Array)amc.BuildingSpriteDictionary["stone"]))
+						if (Boo.Lang.Runtime.RuntimeServices.op_Equality(sprites, game.BuildingSpriteDictionary["food"]) || Boo.Lang.Runtime.RuntimeServices.op_Equality(sprites, game.BuildingSpriteDictionary["wood"]) || Boo.Lang.Runtime.RuntimeServices.op_Equality(sprites, game.BuildingSpriteDictionary["stone"]))
 						{
-							akx = true;
+							isResource = true;
 						}
 					}
 					// Caps how many sprites one call sends out. At 20 or more the count is 15.
 					// From 5 to 19 it is 5 + n/2, for example 12 becomes 11 and 19 becomes 14.
 					// Below 5 the count is unchanged.
-					if (amb >= 20)
+					if (amount >= 20)
 					{
-						amb = 15;
+						amount = 15;
 					}
-					else if (amb >= 5)
+					else if (amount >= 5)
 					{
-						amb = 5 + amb / 2;
+						amount = 5 + amount / 2;
 					}
-					aky = new System.Collections.Generic.List<UnityEngine.RectTransform>();
-					akz = 0;
+					launched = new System.Collections.Generic.List<UnityEngine.RectTransform>();
+					index = 0;
 					// Takes only pool entries that are inactive, so sprites already drifting are
-					// never restarted. If the pool is exhausted, fewer than amb go out.
-					while (akz < ama.Length && aky.Count < amb)
+					// never restarted. If the pool is exhausted, fewer than amount go out.
+					while (index < sprites.Length && launched.Count < amount)
 					{
-						if (!ama[akz].gameObject.activeSelf)
+						if (!sprites[index].gameObject.activeSelf)
 						{
-							aky.Add(ama[akz]);
-							ama[akz].gameObject.SetActive(true);
+							launched.Add(sprites[index]);
+							sprites[index].gameObject.SetActive(true);
 						}
-						akz++;
+						index++;
 					}
 					// No free sprite means nothing to animate, so the coroutine ends at once.
-					if (aky.Count <= 0)
+					if (launched.Count <= 0)
 					{
 						return false;
 					}
-					ala = new float[aky.Count];
-					alb = new bool[aky.Count];
-					alc = new float[aky.Count];
-					ald = new float[aky.Count];
-					ale = new float[aky.Count];
-					alf = new float[aky.Count];
-					akz = 0;
-					while (akz < aky.Count)
+					baseHeights = new float[launched.Count];
+					hopFrozen = new bool[launched.Count];
+					speeds = new float[launched.Count];
+					amplitudes = new float[launched.Count];
+					startAngles = new float[launched.Count];
+					spinSpeeds = new float[launched.Count];
+					index = 0;
+					while (index < launched.Count)
 					{
-						if (akw)
+						if (isTownsfolk)
 						{
-							alg = (UnityEngine.UI.Image)aky[akz].gameObject.GetComponent(typeof(UnityEngine.UI.Image));
-							alg.color = new UnityEngine.Color(UnityEngine.Random.Range(0.85f, 1f), UnityEngine.Random.Range(0.85f, 1f), UnityEngine.Random.Range(0.85f, 1f), 1f);
-							ala[akz] = aky[akz].anchoredPosition.y;
-							alc[akz] = UnityEngine.Random.Range(8f, 20f);
-							ald[akz] = UnityEngine.Random.Range(3f, 5f);
-							alg.sprite = amc.BackdropUnitSprites[UnityEngine.Random.Range(0, amc.BackdropUnitSprites.Length)];
-							alk = UnityEngine.Random.Range(-0.6f, 0.9f) * amc.BuildingSpritePane.rect.width / 2;
-							all = aky[akz].anchoredPosition;
-							all.x = alk;
-							aky[akz].anchoredPosition = all;
+							image = (UnityEngine.UI.Image)launched[index].gameObject.GetComponent(typeof(UnityEngine.UI.Image));
+							image.color = new UnityEngine.Color(UnityEngine.Random.Range(0.85f, 1f), UnityEngine.Random.Range(0.85f, 1f), UnityEngine.Random.Range(0.85f, 1f), 1f);
+							baseHeights[index] = launched[index].anchoredPosition.y;
+							speeds[index] = UnityEngine.Random.Range(8f, 20f);
+							amplitudes[index] = UnityEngine.Random.Range(3f, 5f);
+							image.sprite = game.BackdropUnitSprites[UnityEngine.Random.Range(0, game.BackdropUnitSprites.Length)];
+							startX = UnityEngine.Random.Range(-0.6f, 0.9f) * game.BuildingSpritePane.rect.width / 2;
+							position = launched[index].anchoredPosition;
+							position.x = startX;
+							launched[index].anchoredPosition = position;
 						}
 						else
 						{
-							ala[akz] = aky[akz].anchoredPosition.y;
+							baseHeights[index] = launched[index].anchoredPosition.y;
 							// Hop height shrinks as the start height rises. A sprite at y = -16
 							// gets 16, and one at y = 34 gets 1.
-							ald[akz] = 1f + (1f - (aky[akz].anchoredPosition.y + 16) / 50) * 15f;
-							ale[akz] = UnityEngine.Random.Range(-50, 50);
-							alf[akz] = UnityEngine.Random.Range(-100f, 100f);
-							((UnityEngine.UI.Image)aky[akz].gameObject.GetComponent(typeof(UnityEngine.UI.Image))).color = new UnityEngine.Color(UnityEngine.Random.Range(0.8f, 1f), UnityEngine.Random.Range(0.8f, 1f), UnityEngine.Random.Range(0.8f, 1f), 1f);
-							alm = UnityEngine.Random.Range(-0.8f, 0.8f) * amc.BuildingSpritePane.rect.width / 2;
-							aln = aky[akz].anchoredPosition;
-							aln.x = alm;
-							aky[akz].anchoredPosition = aln;
+							amplitudes[index] = 1f + (1f - (launched[index].anchoredPosition.y + 16) / 50) * 15f;
+							startAngles[index] = UnityEngine.Random.Range(-50, 50);
+							spinSpeeds[index] = UnityEngine.Random.Range(-100f, 100f);
+							((UnityEngine.UI.Image)launched[index].gameObject.GetComponent(typeof(UnityEngine.UI.Image))).color = new UnityEngine.Color(UnityEngine.Random.Range(0.8f, 1f), UnityEngine.Random.Range(0.8f, 1f), UnityEngine.Random.Range(0.8f, 1f), 1f);
+							startX = UnityEngine.Random.Range(-0.8f, 0.8f) * game.BuildingSpritePane.rect.width / 2;
+							position = launched[index].anchoredPosition;
+							position.x = startX;
+							launched[index].anchoredPosition = position;
 						}
-						akz++;
+						index++;
 					}
-					alh = default(float);
-					ali = true;
-					alj = new bool[aky.Count];
+					elapsed = default(float);
+					anyMoved = true;
+					gone = new bool[launched.Count];
 					break;
 				}
-				// ali is true only if some sprite moved on the previous pass. The coroutine
+				// anyMoved is true only if some sprite moved on the previous pass. The coroutine
 				// finishes once every sprite has left the screen.
-				if (!ali)
+				if (!anyMoved)
 				{
 					YieldDefault(1);
 					return false;
 				}
-				ali = false;
-				alh += UnityEngine.Time.deltaTime;
-				akz = 0;
-				while (akz < aky.Count)
+				anyMoved = false;
+				elapsed += UnityEngine.Time.deltaTime;
+				index = 0;
+				while (index < launched.Count)
 				{
 					// A sprite counts as gone once it passes the left edge of the pane plus a
 					// 100-unit margin, both scaled by the canvas scale factor.
-					if (aky[akz].gameObject.activeSelf && !(aky[akz].anchoredPosition.x <= -amc.TheCanvas.scaleFactor * amc.BuildingSpritePane.rect.width / 2 - 100 * amc.TheCanvas.scaleFactor))
+					if (launched[index].gameObject.activeSelf && !(launched[index].anchoredPosition.x <= -game.TheCanvas.scaleFactor * game.BuildingSpritePane.rect.width / 2 - 100 * game.TheCanvas.scaleFactor))
 					{
-						if (!alj[akz])
+						if (!gone[index])
 						{
-							ali = true;
-							if (akw)
+							anyMoved = true;
+							if (isTownsfolk)
 							{
-								// Townsfolk add 7 * alc to the foreground speed. With alc in
+								// Townsfolk add 7 times their speed to the foreground speed. With speeds in
 								// 8..20, that is 56..140 extra units per second.
-								alo = aky[akz].anchoredPosition.x - (amc.ForegroundMoveSpeed * UnityEngine.Time.deltaTime + alc[akz] * UnityEngine.Time.deltaTime * 7f);
-								alp = aky[akz].anchoredPosition;
-								alp.x = alo;
-								aky[akz].anchoredPosition = alp;
-								alq = ala[akz] + UnityEngine.Mathf.Abs(UnityEngine.Mathf.Sin(alh * alc[akz])) * ald[akz];
-								alr = aky[akz].anchoredPosition;
-								alr.y = alq;
-								aky[akz].anchoredPosition = alr;
+								movedX = launched[index].anchoredPosition.x - (game.ForegroundMoveSpeed * UnityEngine.Time.deltaTime + speeds[index] * UnityEngine.Time.deltaTime * 7f);
+								position = launched[index].anchoredPosition;
+								position.x = movedX;
+								launched[index].anchoredPosition = position;
+								bounceY = baseHeights[index] + UnityEngine.Mathf.Abs(UnityEngine.Mathf.Sin(elapsed * speeds[index])) * amplitudes[index];
+								position = launched[index].anchoredPosition;
+								position.y = bounceY;
+								launched[index].anchoredPosition = position;
 							}
-							else if (akx)
+							else if (isResource)
 							{
-								if (!alb[akz])
+								if (!hopFrozen[index])
 								{
 									// Plain sin, not abs, so after about half a period (about 0.2
 									// s at 15 rad/s) the sprite dips below its start height.
-									als = ala[akz] + UnityEngine.Mathf.Sin(alh * 1f * 15f) * ald[akz];
-									alt = aky[akz].anchoredPosition;
-									alt.y = als;
-									aky[akz].anchoredPosition = alt;
-									aky[akz].localRotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0f, 0f, ale[akz] + alh * alf[akz]));
+									bounceY = baseHeights[index] + UnityEngine.Mathf.Sin(elapsed * 1f * 15f) * amplitudes[index];
+									position = launched[index].anchoredPosition;
+									position.y = bounceY;
+									launched[index].anchoredPosition = position;
+									launched[index].localRotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0f, 0f, startAngles[index] + elapsed * spinSpeeds[index]));
 								}
 								// Once below the start height, the hop and spin freeze for good.
 								// The resource then only slides left at whatever height and angle
 								// it reached.
-								if (!(aky[akz].anchoredPosition.y >= ala[akz]))
+								if (!(launched[index].anchoredPosition.y >= baseHeights[index]))
 								{
-									alb[akz] = true;
+									hopFrozen[index] = true;
 								}
-								alu = aky[akz].anchoredPosition.x - amc.ForegroundMoveSpeed * UnityEngine.Time.deltaTime;
-								alv = aky[akz].anchoredPosition;
-								alv.x = alu;
-								aky[akz].anchoredPosition = alv;
+								movedX = launched[index].anchoredPosition.x - game.ForegroundMoveSpeed * UnityEngine.Time.deltaTime;
+								position = launched[index].anchoredPosition;
+								position.x = movedX;
+								launched[index].anchoredPosition = position;
 							}
 							else
 							{
-								alw = aky[akz].anchoredPosition.x - amc.ForegroundMoveSpeed * UnityEngine.Time.deltaTime;
-								alx = aky[akz].anchoredPosition;
-								alx.x = alw;
-								aky[akz].anchoredPosition = alx;
+								movedX = launched[index].anchoredPosition.x - game.ForegroundMoveSpeed * UnityEngine.Time.deltaTime;
+								position = launched[index].anchoredPosition;
+								position.x = movedX;
+								launched[index].anchoredPosition = position;
 							}
 						}
 					}
 					else
 					{
 						// Restores the start height before the sprite returns to the pool, so the
-						// next launch reads the original y in ala.
-						if (akw || akx)
+						// next launch reads the original y in baseHeights.
+						if (isTownsfolk || isResource)
 						{
-							aly = ala[akz];
-							alz = aky[akz].anchoredPosition;
-							alz.y = aly;
-							aky[akz].anchoredPosition = alz;
+							restoredY = baseHeights[index];
+							position = launched[index].anchoredPosition;
+							position.y = restoredY;
+							launched[index].anchoredPosition = position;
 						}
-						aky[akz].gameObject.SetActive(false);
-						alj[akz] = true;
+						launched[index].gameObject.SetActive(false);
+						gone[index] = true;
 					}
-					akz++;
+					index++;
 				}
 				return YieldDefault(2);
 			}

@@ -27,38 +27,38 @@ public partial class Game : MonoBehaviour
 	[Serializable]
 	internal sealed partial class HandleBuildingSpriteGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal RectTransform[] ama;
-		internal int amb;
-		internal Game amc;
+		internal RectTransform[] sprites;
+		internal int amount;
+		internal Game game;
 
 		public HandleBuildingSpriteGenerator(RectTransform[] Sprites, int Amount, Game self_)
 		{
-			ama = Sprites;
-			amb = Amount;
-			amc = self_;
+			sprites = Sprites;
+			amount = Amount;
+			game = self_;
 		}
 
-		public override IEnumerator<object> GetEnumerator() { return new HandleBuildingSpriteEnumerator(ama, amb, amc); }
+		public override IEnumerator<object> GetEnumerator() { return new HandleBuildingSpriteEnumerator(sprites, amount, game); }
 
 		internal sealed partial class HandleBuildingSpriteEnumerator
 		{
-			internal bool akw, akx, ali;
-			internal List<RectTransform> aky;
-			internal int akz;
-			internal float[] ala, alc, ald, ale, alf;
-			internal bool[] alb, alj;
-			internal Image alg;
-			internal float alh, alk, alm, alo, alq, als, alu, alw, aly;
-			internal Vector2 all, aln, alp, alr, alt, alv, alx, alz;
-			internal RectTransform[] ama;
-			internal int amb;
-			internal Game amc;
+			internal bool isTownsfolk, isResource, anyMoved;
+			internal List<RectTransform> launched;
+			internal int index;
+			internal float[] baseHeights, speeds, amplitudes, startAngles, spinSpeeds;
+			internal bool[] hopFrozen, gone;
+			internal Image image;
+			internal float elapsed, startX, movedX, bounceY, restoredY;
+			internal Vector2 position;
+			internal RectTransform[] sprites;
+			internal int amount;
+			internal Game game;
 
 			public HandleBuildingSpriteEnumerator(RectTransform[] Sprites, int Amount, Game self_)
 			{
-				ama = Sprites;
-				amb = Amount;
-				amc = self_;
+				sprites = Sprites;
+				amount = Amount;
+				game = self_;
 			}
 		}
 	}
