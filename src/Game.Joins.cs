@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The methods that start the generator classes of Game.12.cs and Game.13.cs, and the halves of
-// those classes (and of adl's closure) that the decompiled files left out.
+// The methods that start the generator classes of Game.Closures.cs and Game.Coroutines.cs, and
+// the other halves of some of those classes (and of adl's closure).
 public partial class Game : MonoBehaviour
 {
 	public virtual IEnumerator SlideIn() { return new SlideInGenerator(this).GetEnumerator(); }
