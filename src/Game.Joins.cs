@@ -4,61 +4,61 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The methods that start the generator classes of Game.12.cs and Game.13.cs, and the halves of
-// those classes (and of adl's closure) that the decompiled files left out.
+// The methods that start the generator classes of Game.Closures.cs and Game.Coroutines.cs, and
+// the other halves of some of those classes (and of adl's closure).
 public partial class Game : MonoBehaviour
 {
-	public virtual IEnumerator SlideIn() { return new cw(this).GetEnumerator(); }
+	public virtual IEnumerator SlideIn() { return new SlideInGenerator(this).GetEnumerator(); }
 
 	public virtual IEnumerator FlashNotifications() { return new NotificationPulse(this).GetEnumerator(); }
 
-	public virtual IEnumerator SecretRaidData() { return new br(this).GetEnumerator(); }
+	public virtual IEnumerator SecretRaidData() { return new SecretRaidDataGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator TryRaid(int CivSize) { return new bt(CivSize, this).GetEnumerator(); }
+	public virtual IEnumerator TryRaid(int CivSize) { return new TryRaidGenerator(CivSize, this).GetEnumerator(); }
 
-	public virtual IEnumerator MoveSprites() { return new ce(this).GetEnumerator(); }
+	public virtual IEnumerator MoveSprites() { return new MoveSpritesGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator SpawnDust() { return new ck(this).GetEnumerator(); }
+	public virtual IEnumerator SpawnDust() { return new SpawnDustGenerator(this).GetEnumerator(); }
 
-	public virtual IEnumerator ExtraSlide(int Index, float PreviousWidth) { return new da(Index, PreviousWidth, this).GetEnumerator(); }
+	public virtual IEnumerator ExtraSlide(int Index, float PreviousWidth) { return new ExtraSlideGenerator(Index, PreviousWidth, this).GetEnumerator(); }
 
-	public virtual IEnumerator HandleBuildingSprite(RectTransform[] Sprites, int Amount) { return new bp(Sprites, Amount, this).GetEnumerator(); }
+	public virtual IEnumerator HandleBuildingSprite(RectTransform[] Sprites, int Amount) { return new HandleBuildingSpriteGenerator(Sprites, Amount, this).GetEnumerator(); }
 
 	[Serializable]
-	internal sealed partial class bp : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class HandleBuildingSpriteGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal RectTransform[] ama;
-		internal int amb;
-		internal Game amc;
+		internal RectTransform[] sprites;
+		internal int amount;
+		internal Game game;
 
-		public bp(RectTransform[] Sprites, int Amount, Game self_)
+		public HandleBuildingSpriteGenerator(RectTransform[] Sprites, int Amount, Game self_)
 		{
-			ama = Sprites;
-			amb = Amount;
-			amc = self_;
+			sprites = Sprites;
+			amount = Amount;
+			game = self_;
 		}
 
-		public override IEnumerator<object> GetEnumerator() { return new bq(ama, amb, amc); }
+		public override IEnumerator<object> GetEnumerator() { return new HandleBuildingSpriteEnumerator(sprites, amount, game); }
 
-		internal sealed partial class bq
+		internal sealed partial class HandleBuildingSpriteEnumerator
 		{
-			internal bool akw, akx, ali;
-			internal List<RectTransform> aky;
-			internal int akz;
-			internal float[] ala, alc, ald, ale, alf;
-			internal bool[] alb, alj;
-			internal Image alg;
-			internal float alh, alk, alm, alo, alq, als, alu, alw, aly;
-			internal Vector2 all, aln, alp, alr, alt, alv, alx, alz;
-			internal RectTransform[] ama;
-			internal int amb;
-			internal Game amc;
+			internal bool isTownsfolk, isResource, anyMoved;
+			internal List<RectTransform> launched;
+			internal int index;
+			internal float[] baseHeights, speeds, amplitudes, startAngles, spinSpeeds;
+			internal bool[] hopFrozen, gone;
+			internal Image image;
+			internal float elapsed, startX, movedX, bounceY, restoredY;
+			internal Vector2 position;
+			internal RectTransform[] sprites;
+			internal int amount;
+			internal Game game;
 
-			public bq(RectTransform[] Sprites, int Amount, Game self_)
+			public HandleBuildingSpriteEnumerator(RectTransform[] Sprites, int Amount, Game self_)
 			{
-				ama = Sprites;
-				amb = Amount;
-				amc = self_;
+				sprites = Sprites;
+				amount = Amount;
+				game = self_;
 			}
 		}
 	}
@@ -68,13 +68,13 @@ public partial class Game : MonoBehaviour
 	/// AmountToScroll move by the difference, so the line keeps its gap to the next one.
 	/// </summary>
 	[Serializable]
-	internal sealed class db : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
+	internal sealed class ExtraSlideEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, IEnumerator
 	{
 		internal int index;
 		internal float previousWidth;
 		internal Game game;
 
-		public db(int Index, float PreviousWidth, Game self_)
+		public ExtraSlideEnumerator(int Index, float PreviousWidth, Game self_)
 		{
 			index = Index;
 			previousWidth = PreviousWidth;
