@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The methods that start the generator classes of Game.Closures.cs and Game.Coroutines.cs, and
-// the other halves of some of those classes (and of adl's closure).
+// the other halves of some of those classes and MobAttack's fight step.
 public partial class Game : MonoBehaviour
 {
 	public virtual IEnumerator SlideIn() { return new SlideInGenerator(this).GetEnumerator(); }
