@@ -7,7 +7,7 @@ using UnityEngine;
 
 public partial class Game : MonoBehaviour
 {
-	public new virtual void AdvanceGoal(int Goal)
+	public virtual void AdvanceGoal(int Goal)
 	{
 		// The guided goals exist only in English; other languages never change CurrentGoal.
 		if (Settings.Language != "English")
@@ -241,7 +241,7 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void Part3()
+	public virtual void Part3()
 	{
 		if (Settings.Language == "English")
 		{
@@ -254,7 +254,7 @@ public partial class Game : MonoBehaviour
 	/// Stops a popup from being closed for 1.5 seconds, so a quick tap does not dismiss it before
 	/// it can be read.
 	/// </summary>
-	public new virtual IEnumerator PopupDelayExit()
+	public virtual IEnumerator PopupDelayExit()
 	{
 		CustomPopupExit.interactable = false;
 		yield return new WaitForSeconds(1.5f);
@@ -265,7 +265,7 @@ public partial class Game : MonoBehaviour
 	/// Each tutorial part runs at most once per save, because the flag is stored before Tutorial
 	/// runs.
 	/// </summary>
-	public new virtual void TutorialTrigger(string Part)
+	public virtual void TutorialTrigger(string Part)
 	{
 		if (!Saver.GetBoolean("Tutorial" + Part))
 		{
@@ -274,7 +274,7 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void Tutorial(string Part)
+	public virtual void Tutorial(string Part)
 	{
 		if (Part == "BasicResource")
 		{
@@ -449,7 +449,7 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void ToggleSound()
+	public virtual void ToggleSound()
 	{
 		// The mute state is stored as a flip of the current flag, so the first call mutes.
 		Saver.Set("MuteIt", !Saver.GetBoolean("MuteIt"));
@@ -464,7 +464,7 @@ public partial class Game : MonoBehaviour
 		Saver.Save();
 	}
 
-	public new virtual void RatePopup(int Which)
+	public virtual void RatePopup(int Which)
 	{
 		if (Which == 1)
 		{
@@ -472,12 +472,12 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void ProfileHelp()
+	public virtual void ProfileHelp()
 	{
 		Application.OpenURL("http://support.example/civcrafter/support/");
 	}
 
-	public new virtual void Rate()
+	public virtual void Rate()
 	{
 		// The 20 currency reward is given only the first time; later calls just open the store
 		// page.
@@ -498,7 +498,7 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void Update()
+	public virtual void Update()
 	{
 		Menu.CheckButtons();
 		for (int i = 0; i < 3; i++)
@@ -591,17 +591,17 @@ public partial class Game : MonoBehaviour
 		return WWW.UnEscapeURL(str);
 	}
 
-	public new virtual void SavePieceAdd(string Name, bool Value)
+	public virtual void SavePieceAdd(string Name, bool Value)
 	{
 		SavePieceAdd(Name, Value.ToString());
 	}
 
-	public new virtual void SavePieceAdd(string Name, float Value)
+	public virtual void SavePieceAdd(string Name, float Value)
 	{
 		SavePieceAdd(Name, Value.ToString(CultureInfo.InvariantCulture));
 	}
 
-	public new virtual void SavePieceAdd(string Name, int Value)
+	public virtual void SavePieceAdd(string Name, int Value)
 	{
 		SavePieceAdd(Name, Value.ToString());
 	}
@@ -610,7 +610,7 @@ public partial class Game : MonoBehaviour
 	/// The save format is "name,value" pairs joined by "~". A name or value holding "," or "~"
 	/// would break OpenGame's split.
 	/// </summary>
-	public new virtual void SavePieceAdd(string Name, string Value)
+	public virtual void SavePieceAdd(string Name, string Value)
 	{
 		if (SavePiece != string.Empty)
 		{
@@ -622,7 +622,7 @@ public partial class Game : MonoBehaviour
 	/// <summary>
 	/// Each civData entry is saved under its own id, so ids must be unique across civData.
 	/// </summary>
-	public new virtual void SaveGame()
+	public virtual void SaveGame()
 	{
 		SaveCounter = 0;
 		foreach (string item in civData.Keys)
@@ -679,7 +679,7 @@ public partial class Game : MonoBehaviour
 		Saver.Save();
 	}
 
-	public new virtual void OpenGame()
+	public virtual void OpenGame()
 	{
 		foreach (string item in civData.Keys)
 		{
@@ -789,7 +789,7 @@ public partial class Game : MonoBehaviour
 	/// NextRaidData holds five "`"-separated fields; index 0 is never read here. Data of any other
 	/// shape is thrown away and a new raid is scheduled.
 	/// </summary>
-	public new virtual void CheckLocalRaid(bool OpeningCheck)
+	public virtual void CheckLocalRaid(bool OpeningCheck)
 	{
 		if (Saver.Get("NextRaidData") != string.Empty)
 		{
@@ -858,7 +858,7 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	public new virtual void ResetAsyncRaid()
+	public virtual void ResetAsyncRaid()
 	{
 		ScheduleAsyncSessionRaid();
 		ClearRaidNotification();
@@ -867,7 +867,7 @@ public partial class Game : MonoBehaviour
 		Saver.Save();
 	}
 
-	public new virtual void ScheduleAsyncSessionRaid()
+	public virtual void ScheduleAsyncSessionRaid()
 	{
 		// The trigger is a random 60 to 1199 scaled by the tuning value; Random.Range with ints
 		// leaves out the upper bound. Debug builds always use 600.
@@ -880,7 +880,7 @@ public partial class Game : MonoBehaviour
 		print("esssiontriggertimer: " + EvilRaidSessionTrigger);
 	}
 
-	public new virtual void GatherAsyncRaidData()
+	public virtual void GatherAsyncRaidData()
 	{
 		string[] raidData = Regex.Split(Saver.Get("NextRaidData"), "`");
 		EvilRaid = true;
@@ -890,7 +890,7 @@ public partial class Game : MonoBehaviour
 		AsyncRaidIcon = int.Parse(raidData[4]);
 	}
 
-	public new virtual void ExecuteAsyncSessionRaid()
+	public virtual void ExecuteAsyncSessionRaid()
 	{
 		string[] raidData = Regex.Split(Saver.Get("NextRaidData"), "`");
 		EvilRaid = true;
