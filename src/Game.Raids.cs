@@ -88,10 +88,10 @@ public partial class Game : MonoBehaviour
 				if (civData["standard"].owned > 0)
 				{
 					this.RaidButtonMenu.SetActive(true);
-					bool flag = false;
+					bool partyInField = false;
 					if (this.getCombatants("party", "player").Count > 0)
 					{
-						flag = true;
+						partyInField = true;
 					}
 					for (int i = 0; i < UnityScript.Lang.Extensions.get_length(this.RaidButtons); i++)
 					{
@@ -106,7 +106,7 @@ public partial class Game : MonoBehaviour
 						}
 						// A target opens only up to RaidTargetMax, with a party in the field, and
 						// after RaidButtonsActiveTime reaches 3.
-						if (this.ButtonIndexToRaidIndex(i) <= this.RaidTargetMax && flag && this.RaidButtonsActiveTime >= 3)
+						if (this.ButtonIndexToRaidIndex(i) <= this.RaidTargetMax && partyInField && this.RaidButtonsActiveTime >= 3)
 						{
 							this.RaidButtons[i].interactable = true;
 							this.RaidButtonTexts[i].color = this.ResourceValueColor;
@@ -351,14 +351,14 @@ public partial class Game : MonoBehaviour
 		this.AudioFanfare.Play();
 		base.StartCoroutine(this.FadeInStampede());
 		string text = string.Empty;
-		bool flag = false;
+		bool showCrew = false;
 		// The opponent's crew icon and tag are shown on about 80% of raids; otherwise the header
 		// is centred.
 		if (UnityEngine.Random.value > 0.2f)
 		{
-			flag = true;
+			showCrew = true;
 		}
-		if (!flag)
+		if (!showCrew)
 		{
 			this.ConquestRaidAdjustAlign.childAlignment = TextAnchor.MiddleCenter;
 			((Component)this.ConquestRaidCrewIcon).gameObject.SetActive(false);

@@ -617,15 +617,15 @@ public partial class Game : MonoBehaviour
     public virtual void increment(string objId)
     {
         TutorialTrigger("BasicResource");
-        CivObj returnObj = civData[objId];
+        CivObj resource = civData[objId];
         // Each level of "civilservice" adds nine times the base increment and each level of
         // "feudalism" adds forty times. For example, base 1 with one of each gives 1 + 9 + 40 = 50
         // per click.
-        float ownedAmount = returnObj.increment + (returnObj.increment * 9 * civData["civilservice"].owned) + (returnObj.increment * 40 * civData["feudalism"].owned);
-        returnObj.owned = returnObj.owned + ownedAmount;
+        float ownedAmount = resource.increment + (resource.increment * 9 * civData["civilservice"].owned) + (resource.increment * 40 * civData["feudalism"].owned);
+        resource.owned = resource.owned + ownedAmount;
         AddXP(1);
         PlayCreateSound(CreateClips);
-        float specialMaterialChance = returnObj.specialChance;
+        float specialMaterialChance = resource.specialChance;
         // A forced find raises the chance to 1 for this click only and clears the flag, so the
         // next click uses the normal chance again.
         if (ForceSpecialResource)
@@ -635,21 +635,21 @@ public partial class Game : MonoBehaviour
         }
         // The bonus roll runs only when the resource has a non-zero chance, names a special
         // material, and that material is present in civData.
-        if (specialMaterialChance != 0 && !string.IsNullOrEmpty(returnObj.specialMaterial) && civData[returnObj.specialMaterial] != null)
+        if (specialMaterialChance != 0 && !string.IsNullOrEmpty(resource.specialMaterial) && civData[resource.specialMaterial] != null)
         {
             // Reference comparison tells which resource was clicked. Flensing adds 0.1 to the
             // chance for food and macerating adds 0.1 for stone. Because of the earlier check,
             // these only apply when the base chance is already non-zero.
-            if ((object)returnObj == (object)civData["food"] && civData["flensing"].owned > 0)
+            if (resource == civData["food"] && civData["flensing"].owned > 0)
                 specialMaterialChance = specialMaterialChance + 0.1f;
-            if ((object)returnObj == (object)civData["stone"] && civData["macerating"].owned > 0)
+            if (resource == civData["stone"] && civData["macerating"].owned > 0)
                 specialMaterialChance = specialMaterialChance + 0.1f;
             if (UnityEngine.Random.value < specialMaterialChance)
             {
-                CivObj specialMaterialObj = civData[returnObj.specialMaterial];
+                CivObj specialMaterialObj = civData[resource.specialMaterial];
                 // Each level of "guilds" multiplies the find by ten. For example, increment 1 with
                 // one guild level gives 10.
-                float amount = returnObj.increment * (1 + 9 * civData["guilds"].owned);
+                float amount = resource.increment * (1 + 9 * civData["guilds"].owned);
                 specialMaterialObj.owned = specialMaterialObj.owned + amount;
                 // Only English sets SpecialResourceName and names the material. French logs the
                 // amount, and other languages log a fixed phrase. Resources other than food, wood
@@ -657,7 +657,7 @@ public partial class Game : MonoBehaviour
                 if (Settings.Language == "English")
                 {
                     SpecialResourceName = specialMaterialObj.getQtyName((int)amount);
-                    gameLog((((("Found " + specialMaterialObj.getQtyName((int)amount)) + " while ") + returnObj.activity)));
+                    gameLog((((("Found " + specialMaterialObj.getQtyName((int)amount)) + " while ") + resource.activity)));
                 }
                 else
                 {
@@ -697,16 +697,16 @@ public partial class Game : MonoBehaviour
         }
         // The clamp runs after the bonus, so the main resource can never end above its limit. The
         // special material is not clamped here.
-        if (returnObj.owned > returnObj.limit())
-            returnObj.owned = returnObj.limit();
+        if (resource.owned > resource.limit())
+            resource.owned = resource.limit();
         // The gain reported to PlusThing shrinks to the room left after clamping, which is 0 when
         // the resource is at its limit. Because owned was already clamped, this compares the full
         // gain against the room after the add.
-        if (ownedAmount > (returnObj.limit() - returnObj.owned))
-            ownedAmount = returnObj.limit() - returnObj.owned;
+        if (ownedAmount > (resource.limit() - resource.owned))
+            ownedAmount = resource.limit() - resource.owned;
         PlusThing((int)ownedAmount);
-        if (BuildingSpriteDictionary.ContainsKey(returnObj.id))
-            StartCoroutine(HandleBuildingSprite(BuildingSpriteDictionary[returnObj.id], 1));
+        if (BuildingSpriteDictionary.ContainsKey(resource.id))
+            StartCoroutine(HandleBuildingSprite(BuildingSpriteDictionary[resource.id], 1));
         updateResourceTotals();
     }
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the jobs that run through Menus, Saver, App and the billing stand-in.</summary>
+/// <summary>The jobs that run through Menus, Saver, App and the billing stand-in.</summary>
 public class ClassesTests
 {
 	static float Gold => TestGame.Civ("gold").owned;

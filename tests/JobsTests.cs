@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 using static TestGame;
 
-// Issue 8: each job played end to end through the start program's commands.
+// Each job played end to end through the start program's commands.
 public class JobsTests
 {
 	static TestGame Start() { return new TestGame().SkipIntro(); }

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: the first launch, the returning launch, another language, and the rules they rest on
+// The first launch, the returning launch, another language, and the rules they rest on
 // (storage limits, civ sizes).
 public class LaunchTests
 {

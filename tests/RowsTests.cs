@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Xunit;
 using static TestGame;
 
-/// <summary>Issue 5: the purchase rows: workers, jobs, buildings with timers, gold speed-ups, research.</summary>
+/// <summary>The purchase rows: workers, jobs, buildings with timers, gold speed-ups, research.</summary>
 public class RowsTests
 {
 	// A launched game past its welcome popup, with the given entries owned and one tick run.

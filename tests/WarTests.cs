@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Issue 6: the once-a-second economy, mobs, raiding and being raided.</summary>
+/// <summary>The once-a-second economy, mobs, raiding and being raided.</summary>
 public class WarTests
 {
 	static CivObj C(string id) { return TestGame.Civ(id); }

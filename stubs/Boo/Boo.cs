@@ -1,4 +1,4 @@
-// Plain stand-in for the Boo.Lang and UnityScript.Lang runtimes that the decompiled files call (not on NuGet).
+// Plain stand-in for the Boo.Lang and UnityScript.Lang runtimes that the game calls (not on NuGet).
 using System;
 using System.Collections;
 using System.Collections.Generic;
