@@ -567,7 +567,7 @@ public partial class Game : MonoBehaviour
                 JoinCrewNames[index].text = Crews[index].Name;
                 JoinCrewTrophies[index].text = Crews[index].Trophies.ToString();
                 JoinCrewSkulls[index].text = Crews[index].Skulls.ToString();
-                JoinCrewMembers[index].text = Crews[index].Members.Length.ToString() + "/20";
+                JoinCrewMembers[index].text = Crews[index].Members.Length + "/" + CrewMembersLimit;
                 JoinCrewIcons[index].sprite = CrewIcons[Crews[index].Icon];
                 JoinCrewTags[index].text = Crews[index].Tag;
                 continue;
